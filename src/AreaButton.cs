@@ -3,6 +3,11 @@ using UnityEngine;
 /// <summary>Area Button.</summary>
 public class AreaButton : UIListItemContainer
 {
+    /// <summary>SetButton values: 0, 2, 3 keep the trophy (2 shows NEW), 1, 4, 5 clear it.</summary>
+    public static class ButtonState { public const int Cleared = 0, Lock = 1, UnCleared = 2, Completed = 3, PowerLocked = 4, Unexecuted = 5; }
+    /// <summary>SetTrophy values: 5 to 2 best to worst trophy, 1 locked trophy, 0 hidden.</summary>
+    public static class TrophyState { public const int Unknown = 0, Lock = 1, Blonze = 2, Silver = 3, Gold = 4, Platina = 5; }
+
     /// <summary>Button.</summary>
     public UIButton Button;
     /// <summary>名前の文字列.</summary>

@@ -3,6 +3,9 @@ using UnityEngine;
 /// <summary>Level Button.</summary>
 public class LevelButton : MonoBehaviour
 {
+    /// <summary>SetButton values (= sprite states); 0 to 2 as on the area button.</summary>
+    public static class ButtonState { public const int Cleared = 0, Lock = 1, UnCleared = 2, S = 3, SS = 4, SSS = 5, PowerLocked = 6, UnExecuted = 7; }
+
     /// <summary>Button.</summary>
     public UIButton Button;
     /// <summary>名前の文字列.</summary>

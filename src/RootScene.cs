@@ -420,13 +420,15 @@ public class RootScene : MonoBehaviour
 		
 		//DB側が増えた場合はデータ作成
 		//--------------------------------
+		AreaResultInfo		areaResult;
+		LevelResultInfo		levelResult;
 		if( isArea )
 		{
 			// Clone-then-set fills slots that did not exist with their area number; existing ones
 			// keep their values.
 			for( int areaNumber = 0; areaNumber < StageManager.GetNumberOfAreas(); areaNumber++ )
 			{
-				AreaResultInfo areaResult = UserData.Result().GetAreaResultInfoClone( areaNumber );
+				areaResult = UserData.Result().GetAreaResultInfoClone( areaNumber );
 				areaResult.AreaNumber = areaNumber;
 				UserData.Result().SetAreaResultInfo( areaResult );
 			}
@@ -438,7 +440,7 @@ public class RootScene : MonoBehaviour
 			{
 				for( int levelNumber = 0; levelNumber < StageManager.GetNumberOfLevels( areaNumber ); levelNumber++ )
 				{
-					LevelResultInfo levelResult = UserData.Result().GetLevelResultInfoClone( areaNumber, levelNumber );
+					levelResult = UserData.Result().GetLevelResultInfoClone( areaNumber, levelNumber );
 					levelResult.AreaNumber  = areaNumber;
 					levelResult.LevelNumber = levelNumber;
 					UserData.Result().SetLevelResultInfo( levelResult );
@@ -472,8 +474,6 @@ public class RootScene : MonoBehaviour
 		
 		// set unlock flag by database setting value
 		AreaInfo			areaInfo;
-		AreaResultInfo		areaResult;
-		LevelResultInfo		levelResult;
 		// Stage data flagged unlocked forces the saved flag on; a saved unlock is never removed
 		// here.
 		for( int areaNumber = 0; areaNumber < StageManager.GetNumberOfAreas(); areaNumber++ )

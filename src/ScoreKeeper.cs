@@ -317,8 +317,8 @@ public class ScoreKeeper : DialogBase
 		}
 		else
 		{
-			textNote.Text = UnityEngine.Color.yellow + curtLevelResult.Order.Length + ":" + curtLevelResult.Order + "\n";
+			textNote.Text = "" + UnityEngine.Color.yellow + curtLevelResult.Order.Length + ":" + curtLevelResult.Order + "\n";
 		}
-		textNote.Text += UnityEngine.Color.white + oneTimesLevelResult.Order.Length + ":" + oneTimesLevelResult.Order;
+		textNote.Text += "" + UnityEngine.Color.white + oneTimesLevelResult.Order.Length + ":" + oneTimesLevelResult.Order;
 	}
 }

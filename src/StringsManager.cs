@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class StringsManager : MonoBehaviour {
 
+	public enum LANGUAGE{ ENGLISH = 0, JAPANESE = 1, KOREAN = 2 };	// LoadStrings: 0 en/, 1 jp/, others en/ with an error log
+
 	public enum FontType{
 		Text = 0,
 		Title = 1,

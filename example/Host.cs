@@ -1,0 +1,127 @@
+// The host example: what the engine does with the game's scenes. It registers every scene and
+// Resources path (each file of this folder with a static RegisterScenes() adds its own), starts
+// "Root Scene" (or the scene named on the command line), runs frames and reads typed input.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Host
+{
+	public const float Frame = 1f / 30f;
+
+	/// <summary>A fresh player with every scene and resource registered.</summary>
+	public static void Reset()
+	{
+		Engine.Reset();
+		foreach (Type t in typeof(Host).Assembly.GetTypes())
+		{
+			MethodInfo m = t.GetMethod("RegisterScenes", BindingFlags.Public | BindingFlags.Static);
+			if (m != null) m.Invoke(null, null);
+		}
+	}
+
+	/// <summary>Resets, loads the scene as the first one and runs its first frames.</summary>
+	public static void Start(string scene)
+	{
+		Reset();
+		Engine.LoadScene(scene, false);
+		Engine.Run(0.5f, Frame);
+	}
+
+	public static GameObject Find(string name)
+	{
+		return Engine.Objects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+	}
+
+	/// <summary>A finger on the EZ GUI control with this object name; says whether it took the tap.</summary>
+	public static bool Tap(string name)
+	{
+		foreach (GameObject go in Engine.Objects().Where(g => g.name == name && g.activeInHierarchy))
+		{
+			UIButton button = go.GetComponent<UIButton>();
+			if (button && button.Tap()) return true;
+			UIRadioBtn radio = go.GetComponent<UIRadioBtn>();
+			if (radio && radio.Tap()) return true;
+		}
+		Debug.LogWarning("Nothing to tap named " + name);
+		return false;
+	}
+
+	/// <summary>A slider moved to the value (0..1).</summary>
+	public static bool Slide(string name, float value)
+	{
+		GameObject go = Find(name);
+		UISlider slider = go ? go.GetComponent<UISlider>() : null;
+		return slider && slider.Slide(value);
+	}
+
+	/// <summary>One finger from one screen point to another over the seconds, then lifted.</summary>
+	public static void Swipe(Vector2 from, Vector2 to, float seconds = 0.2f)
+	{
+		Input.SetTouches(new Touch(0, from, TouchPhase.Began));
+		Engine.Step(Frame);
+		int steps = Math.Max(1, (int)(seconds / Frame));
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.SetTouches(new Touch(0, from + (to - from) * ((float)i / steps), TouchPhase.Moved));
+			Engine.Step(Frame);
+		}
+		Input.SetTouches(new Touch(0, to, TouchPhase.Ended));
+		Engine.Step(Frame);
+	}
+
+	/// <summary>What the screen shows: active panels, texts, sprite states and immediate-mode GUI.</summary>
+	public static string Screen()
+	{
+		List<string> lines = new List<string>();
+		List<GameObject> live = Engine.Objects().Where(g => g.activeInHierarchy).ToList();
+		lines.Add("scene: " + Application.loadedLevelName);
+		lines.Add("panels: " + string.Join(", ", live.Where(g => g.GetComponent<UIPanel>()).Select(g => g.name)));
+		lines.Add("texts: " + string.Join(" | ", live.Select(g => g.GetComponent<SpriteText>()).Where(t => t && t.Text != "").Select(t => t.name + "=" + t.Text.Replace("\n", "/"))));
+		lines.Add("controls: " + string.Join(", ", live.Where(g => g.GetComponent<UIControlBase>() && !g.GetComponent<UIControlBase>().IsHidden()).Select(g => g.name)));
+		lines.Add("sprites: " + string.Join(", ", live.Select(g => g.GetComponent<PackedSprite>()).Where(s => s).Select(s => s.name + ":" + s.CurrentState)));
+		if (GUI.Shown.Count > 0) lines.Add("gui: " + string.Join(" ", GUI.Shown));
+		return string.Join("\n", lines);
+	}
+
+	const string help = "commands: tap <object> | slide <object> <0..1> | click <gui button text> | swipe x1 y1 x2 y2 "
+		+ "| pinch x1 y1 x2 y2 d | tilt x y z | wait <seconds> | show | log | quit";
+
+	public static void Main(string[] args)
+	{
+		bool verbose = true;
+		Start(args.Length > 0 ? string.Join(" ", args) : "Root Scene");
+		Engine.RunUntil(() => false, 4f, Frame);
+		Console.WriteLine(Screen());
+		Console.WriteLine(help);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0) continue;
+			string rest = string.Join(" ", w.Skip(1));
+			float f(int i) { return float.Parse(w[i], System.Globalization.CultureInfo.InvariantCulture); }
+			switch (w[0])
+			{
+			case "tap": Console.WriteLine(Tap(rest) ? "tapped " + rest : "no control " + rest + " to tap"); Engine.Run(0.5f, Frame); break;
+			case "slide": Console.WriteLine(Slide(w[1], f(2)) ? "slid" : "no slider " + w[1]); Engine.Run(0.2f, Frame); break;
+			case "click": GUI.Click(rest); Engine.Run(0.2f, Frame); break;
+			case "swipe": Swipe(new Vector2(f(1), f(2)), new Vector2(f(3), f(4))); Engine.Run(0.5f, Frame); break;
+			case "pinch":
+				Input.SetTouches(new Touch(0, new Vector2(f(1), f(2)), TouchPhase.Began), new Touch(1, new Vector2(f(3), f(4)), TouchPhase.Began));
+				Engine.Step(Frame);
+				Input.SetTouches(new Touch(0, new Vector2(f(1) - f(5), f(2)), TouchPhase.Moved), new Touch(1, new Vector2(f(3) + f(5), f(4)), TouchPhase.Moved));
+				Engine.Step(Frame);
+				break;
+			case "tilt": Input.acceleration = new Vector3(f(1), f(2), f(3)); Engine.Run(0.5f, Frame); break;
+			case "wait": Engine.Run(f(1), Frame); break;
+			case "show": Console.WriteLine(Screen()); break;
+			case "log": verbose = !verbose; Debug.Quiet = !verbose; break;
+			case "quit": return;
+			default: Console.WriteLine(help); break;
+			}
+		}
+	}
+}

@@ -1,0 +1,65 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class SaveLoadTests
+{
+	/// <summary>A fresh player with only the application settings and the user data awake.</summary>
+	static void wakeUserData()
+	{
+		Engine.Reset();
+		Engine.RegisterScene("Save", () =>
+		{
+			VersionNumber version = new VersionNumber { Major = 1, Minor = 2, Revision = 0, Build = 7 };
+			Inspector.Make<MyApplication>("MyApplication").Set("version", version);
+			Inspector.Make<UserData>("UserData").Set("fileName", "USER_TEST");
+		});
+		Engine.LoadScene("Save", false);
+		File.Delete(Path.Combine(Application.persistentDataPath, "USER_TEST"));
+	}
+
+	[Fact]
+	public void SavedProfileOptionAndResultLoadBack()
+	{
+		wakeUserData();
+		Assert.Equal(-1, UserData.Load());
+		UserData.Profile().Name = "Tester";
+		UserData.Option().SeVolumeScale = 0.25f;
+		LevelResultInfo result = UserData.Result().GetLevelResultInfoClone(0, 1);
+		result.Code = "L1-2";
+		result.Moves = 9;
+		UserData.Result().SetLevelResultInfo(result);
+		Assert.Equal(0, UserData.Save());
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "USER_TEST")));
+
+		wakeUserData_keepFile();
+		Assert.Equal(0, UserData.Load());
+		Assert.Equal("Tester", UserData.Profile().Name);
+		Assert.Equal(0.25f, UserData.Option().SeVolumeScale);
+		Assert.Equal(9, UserData.Result().GetLevelResultInfo(0, 1).Moves);
+	}
+
+	[Fact]
+	public void DamagedResultSectionGivesMinusFive()
+	{
+		wakeUserData();
+		UserData.Save();
+		string path = UserData.FilePath();
+		byte[] bytes = File.ReadAllBytes(path);
+		// With no results the section is its checksum and two counts: the checksum is damaged.
+		bytes[bytes.Length - 12] ^= 0x5A;
+		File.WriteAllBytes(path, bytes);
+		wakeUserData_keepFile();
+		Assert.Equal(-5, UserData.Load());
+	}
+
+	static void wakeUserData_keepFile()
+	{
+		string path = Path.Combine(Application.persistentDataPath, "USER_TEST");
+		byte[] kept = File.ReadAllBytes(path);
+		wakeUserData();
+		File.WriteAllBytes(path, kept);
+	}
+}
