@@ -15,6 +15,7 @@ public static class Host
 	public static void Reset()
 	{
 		Engine.Reset();
+		AdMobAndroid.Reset();
 		foreach (Type t in typeof(Host).Assembly.GetTypes())
 		{
 			MethodInfo m = t.GetMethod("RegisterScenes", BindingFlags.Public | BindingFlags.Static);

@@ -17,7 +17,7 @@ public class SaveLoadTests
 			Inspector.Make<UserData>("UserData").Set("fileName", "USER_TEST");
 		});
 		Engine.LoadScene("Save", false);
-		File.Delete(Path.Combine(Application.persistentDataPath, "USER_TEST"));
+		World.DeleteSaves();
 	}
 
 	[Fact]
