@@ -190,8 +190,9 @@ public class AdNetworkAndroidManager : AdNetworkBase
 			return;
 		}
 
-		// While offline, the state stays as it was, so Update keeps polling until a check
+		// The state leaves Init even while offline, so Update keeps polling until a check
 		// succeeds.
+		state = State.StartAdMob;
 		isOnline = checkOnline();
 		if (isOnline == false)
 		{
@@ -213,7 +214,6 @@ public class AdNetworkAndroidManager : AdNetworkBase
 			}
 			AdMobAndroid.init(AdMobPublisherID);
 		}
-		state = State.StartAdMob;
 
 		if (IsLandscape)
 		{

@@ -1,20 +1,20 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class SaveLoadTests
 {
-	/// <summary>A fresh player with only the application settings and the user data awake.</summary>
+	/// <summary>A fresh player with only the boot's application settings and user data awake.</summary>
 	static void wakeUserData()
 	{
 		Engine.Reset();
 		Engine.RegisterScene("Save", () =>
 		{
-			VersionNumber version = new VersionNumber { Major = 1, Minor = 2, Revision = 0, Build = 7 };
-			Inspector.Make<MyApplication>("MyApplication").Set("version", version);
-			Inspector.Make<UserData>("UserData").Set("fileName", "USER_TEST");
+			Object.Instantiate(Engine.Prefab(Boot.MyApplicationPrefab));
+			Object.Instantiate(Engine.Prefab(Boot.UserDataPrefab));
 		});
 		Engine.LoadScene("Save", false);
 		World.DeleteSaves();
@@ -32,7 +32,7 @@ public class SaveLoadTests
 		result.Moves = 9;
 		UserData.Result().SetLevelResultInfo(result);
 		Assert.Equal(0, UserData.Save());
-		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "USER_TEST")));
+		Assert.True(File.Exists(UserData.FilePath()));
 
 		wakeUserData_keepFile();
 		Assert.Equal(0, UserData.Load());
@@ -57,7 +57,7 @@ public class SaveLoadTests
 
 	static void wakeUserData_keepFile()
 	{
-		string path = Path.Combine(Application.persistentDataPath, "USER_TEST");
+		string path = UserData.FilePath();
 		byte[] kept = File.ReadAllBytes(path);
 		wakeUserData();
 		File.WriteAllBytes(path, kept);

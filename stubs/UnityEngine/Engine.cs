@@ -41,7 +41,7 @@ namespace UnityEngine
 			objects.Clear(); toAwake.Clear(); toDestroy.Clear(); scenes.Clear(); resourceMakers.Clear();
 			resources.Clear(); pendingLoads.Clear(); invokes.Clear(); routines.Clear(); Exceptions.Clear();
 			PrefabDepth = 0; loadingDepth = 0; FrameCount = 0;
-			Time.Reset(); Input.Reset(); GUI.Reset(); Physics.Reset();
+			Time.Reset(); Input.Reset(); GUI.Reset(); Physics.Reset(); Debug.History.Clear();
 			Application.loadedLevelName = "";
 		}
 
