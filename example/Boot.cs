@@ -47,8 +47,8 @@ public static class Boot
 			} },
 			new AreaData { Name = "Area 2", Thumbnail = "Area2", Levels = new[]
 			{
-				new LevelData { Scene = "Level 2-1", Name = "2-1", Hint = "EEW", BestCouples = 1, Moves = 3, Difficulty = LevelInfo.DifficultyLevel.Medium },
-				new LevelData { Scene = "Level 2-2", Name = "2-2", Hint = "EEWNW", BestCouples = 1, Moves = 5, Difficulty = LevelInfo.DifficultyLevel.Medium },
+				new LevelData { Scene = "Level 2-1", Name = "2-1", Hint = "EEW", BestCouples = 1, Moves = 3, Difficulty = LevelInfo.DifficultyLevel.Medium, Lock = LevelInfo.Lock.UnLocked },
+				new LevelData { Scene = "Level 2-2", Name = "2-2", Hint = "EENW", BestCouples = 1, Moves = 4, Difficulty = LevelInfo.DifficultyLevel.Medium },
 				new LevelData { Scene = "Level 2-3", Name = "2-3", Hint = "ESEN", BestCouples = 1, Moves = 4, Difficulty = LevelInfo.DifficultyLevel.Hard },
 			} },
 		};

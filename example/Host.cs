@@ -83,6 +83,7 @@ public static class Host
 		lines.Add("texts: " + string.Join(" | ", live.Select(g => g.GetComponent<SpriteText>()).Where(t => t && t.Text != "").Select(t => t.name + "=" + t.Text.Replace("\n", "/"))));
 		lines.Add("controls: " + string.Join(", ", live.Where(g => g.GetComponent<UIControlBase>() && !g.GetComponent<UIControlBase>().IsHidden()).Select(g => g.name)));
 		lines.Add("sprites: " + string.Join(", ", live.Select(g => g.GetComponent<PackedSprite>()).Where(s => s).Select(s => s.name + ":" + s.CurrentState)));
+		lines.Add("gui texts: " + string.Join(" | ", live.Select(g => g.GetComponent<GUIText>()).Where(t => t && t.text != "").Select(t => t.name + "=" + t.text.Replace("\n", "/"))));
 		if (GUI.Shown.Count > 0) lines.Add("gui: " + string.Join(" ", GUI.Shown));
 		return string.Join("\n", lines);
 	}
@@ -102,7 +103,7 @@ public static class Host
 		{
 			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0) continue;
-			string rest = string.Join(" ", w.Skip(1));
+			string rest = line.Trim().Substring(w[0].Length).TrimStart();
 			float f(int i) { return float.Parse(w[i], System.Globalization.CultureInfo.InvariantCulture); }
 			switch (w[0])
 			{

@@ -135,6 +135,7 @@ public class MenuTests
 		Assert.Contains("Level 2-1", GUI.Shown);
 
 		GUI.Click("All Unlock");
+		Engine.Run(0.2f, Host.Frame);
 		tap("Play");
 		Assert.Equal(AreaButton.ButtonState.UnCleared, item<AreaButton>("Area Button 2").SpriteButton.CurrentState);
 		Assert.Empty(GUI.Shown);	// the developer GUI is on the title only

@@ -30,6 +30,7 @@ public class PauseTests
 	public void PauseAndResumeSwapInTheChosenGameController()
 	{
 		GameManager played = play();
+		Assert.IsType<GameControllerSlide>(played.Get("gameController"));
 		tap("Pause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Null(Host.Find("Score Panel"));
