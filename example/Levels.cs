@@ -214,14 +214,14 @@ public static class Levels
 		cube.MoveSound = new AudioClip("cube move", 0.3f);
 		cube.Set("cubeType", CubeBase.Type.Advance)
 			.Set("defaultLockedDirection", new LockedDirection())
-			.Set("moveSucceedNorth", CubePrefab(Compass.WorldDirection.North, true))
-			.Set("moveSucceedEast", CubePrefab(Compass.WorldDirection.East, true))
-			.Set("moveSucceedSouth", CubePrefab(Compass.WorldDirection.South, true))
-			.Set("moveSucceedWest", CubePrefab(Compass.WorldDirection.West, true))
-			.Set("moveFailNorth", CubePrefab(Compass.WorldDirection.North, false))
-			.Set("moveFailEast", CubePrefab(Compass.WorldDirection.East, false))
-			.Set("moveFailSouth", CubePrefab(Compass.WorldDirection.South, false))
-			.Set("moveFailWest", CubePrefab(Compass.WorldDirection.West, false));
+			.Set("moveSucceedNorth", RollPrefab(Compass.WorldDirection.North, true))
+			.Set("moveSucceedEast", RollPrefab(Compass.WorldDirection.East, true))
+			.Set("moveSucceedSouth", RollPrefab(Compass.WorldDirection.South, true))
+			.Set("moveSucceedWest", RollPrefab(Compass.WorldDirection.West, true))
+			.Set("moveFailNorth", RollPrefab(Compass.WorldDirection.North, false))
+			.Set("moveFailEast", RollPrefab(Compass.WorldDirection.East, false))
+			.Set("moveFailSouth", RollPrefab(Compass.WorldDirection.South, false))
+			.Set("moveFailWest", RollPrefab(Compass.WorldDirection.West, false));
 		Effects.AddEffectCreator(go, Effects.Sparkle("CubeSparkle"), new Vector3(0f, 0.6f, 0f));
 		foreach (FaceSpec f in faces)
 		{
@@ -238,7 +238,7 @@ public static class Levels
 	/// edge and carries it one unit in the direction (succeed), or tips it and brings it back (fail;
 	/// the clip ends where it started). Cube plays it at the cube and copies the child's local pose.
 	/// </summary>
-	public static GameObject CubePrefab(Compass.WorldDirection direction, bool succeed)
+	public static GameObject RollPrefab(Compass.WorldDirection direction, bool succeed)
 	{
 		return Engine.Prefab(() =>
 		{

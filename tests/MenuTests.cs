@@ -15,12 +15,11 @@ public class MenuTests
 
 	static T item<T>(string name) where T : Component { return Host.Find(name).GetComponent<T>(); }
 
-	/// <summary>Whether the sound manager played that clip (one shot or sound shot) since the boot.</summary>
+	/// <summary>Whether a sound shot of the sound manager is playing that clip.</summary>
 	static bool played(string clipField)
 	{
 		AudioClip clip = (AudioClip)SoundManager.GetInstance().Get(clipField);
-		return SoundManager.GetInstance().audio?.OneShots.Any(s => s.Key == clip) == true
-			|| Object.FindObjectsOfType(typeof(SoundShot)).Cast<SoundShot>().Any(s => s.Source.clip == clip);
+		return Object.FindObjectsOfType(typeof(SoundShot)).Cast<SoundShot>().Any(s => s.Source.clip == clip);
 	}
 
 	[Fact]
