@@ -72,7 +72,9 @@ public static class GimmickLevels
 	/// <summary>A directions-locked tile: its cube may go only the way it faces (and back, if bidirectional).</summary>
 	public static DirectionsLockedGimmick DirectionsLocked(int x, int z, W facing, bool bidirectional)
 	{
-		return tile("DirectionsLocked", x, z, facing).AddComponent<DirectionsLockedGimmick>()
+		GameObject room = tile("DirectionsLocked", x, z, facing);
+		Effects.AddDirectionEffect(room, new AudioClip("direction", 0.3f));
+		return room.AddComponent<DirectionsLockedGimmick>()
 			.Set("isBidirectional", bidirectional)
 			.Set("lockedDirection", new LockedDirection());
 	}

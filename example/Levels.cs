@@ -210,6 +210,7 @@ public static class Levels
 		body.isKinematic = true;
 		go.AddComponent<BoxCollider>().size = new Vector3(0.98f, 0.98f, 0.98f);
 		go.AddComponent<Renderer>().sharedMaterial = new Material { name = "Cube", color = new Color(0.9f, 0.9f, 0.9f) };
+		Effects.AddHightShadow(go);
 		Cube cube = go.AddComponent<Cube>();
 		cube.MoveSound = new AudioClip("cube move", 0.3f);
 		cube.Set("cubeType", CubeBase.Type.Advance)
@@ -222,7 +223,7 @@ public static class Levels
 			.Set("moveFailEast", RollPrefab(Compass.WorldDirection.East, false))
 			.Set("moveFailSouth", RollPrefab(Compass.WorldDirection.South, false))
 			.Set("moveFailWest", RollPrefab(Compass.WorldDirection.West, false));
-		Effects.AddEffectCreator(go, Effects.Sparkle("CubeSparkle"), new Vector3(0f, 0.6f, 0f));
+		Effects.AddEffectCreator(go, Effects.MoveSparkle("CubeSparkle"), new Vector3(0f, 0.6f, 0f));
 		foreach (FaceSpec f in faces)
 		{
 			GameObject creator = go.Child("FaceCreator " + f.Side);
@@ -261,6 +262,8 @@ public static class Levels
 	/// layer, with a small trigger sphere its partner's ray hits (faces sit 0.4 from the cube's centre,
 	/// so two faces that touch are 0.2 apart).
 	/// </summary>
+	static readonly AudioClip coupledSound = new AudioClip("coupled", 0.5f), notCoupledSound = new AudioClip("not coupled", 0.5f);
+
 	public static GameObject FacePrefab(FaceSpec f)
 	{
 		FaceDesign design = new FaceDesign();
@@ -277,7 +280,7 @@ public static class Levels
 			sphere.isTrigger = true;
 			go.AddComponent<Renderer>().sharedMaterial = new Material { name = "Face" };
 			go.AddComponent<Face>().Set("faceDesign", design);
-			Effects.AddFaceEffect(go, design, new AudioClip("coupled", 0.5f), new AudioClip("not coupled", 0.5f));
+			Effects.AddFaceEffect(go, design, coupledSound, notCoupledSound);
 			return go;
 		});
 	}
