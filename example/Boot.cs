@@ -244,20 +244,10 @@ public static class Boot
 		d.textMessage = panel.gameObject.Make<SpriteText>("Message");
 		d.Set("guiCamera", cam).Set("panelDefault", panel).Set("guiLayer", GuiManager.GuiLayer.MessageBox)
 			.Set("isFill", true).Set("panelFill", fill)
-			.Set("buttonOk_Ok", button(panel.gameObject, MessageBoxOk, cam, d, "OnOk"))
-			.Set("buttonOkCancel_Ok", button(panel.gameObject, MessageBoxOk, cam, d, "OnOk"))
-			.Set("buttonOkCancel_Cancel", button(panel.gameObject, MessageBoxCancel, cam, d, "OnCancel"));
+			.Set("buttonOk_Ok", Inspector.Button(panel.gameObject, MessageBoxOk, cam, d, "OnOk"))
+			.Set("buttonOkCancel_Ok", Inspector.Button(panel.gameObject, MessageBoxOk, cam, d, "OnOk"))
+			.Set("buttonOkCancel_Cancel", Inspector.Button(panel.gameObject, MessageBoxCancel, cam, d, "OnCancel"));
 		return d.gameObject;
-	}
-
-	static UIButton button(GameObject parent, string name, Camera cam, MonoBehaviour script, string method)
-	{
-		UIButton b = parent.Make<UIButton>(name);
-		b.gameObject.layer = LayerMask.NameToLayer("GUI");
-		b.renderCamera = cam;
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b;
 	}
 
 	// ---- the language tables ----

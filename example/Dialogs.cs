@@ -38,15 +38,15 @@ public static class Dialogs
 	static GameObject pauseMenu()
 	{
 		DialogPauseMenu d = dialog<DialogPauseMenu>("DialogPauseMenu", "Pause Menu", GuiManager.GuiLayer.PauseMenu, out Camera cam, out GameObject p);
-		d.Set("textResume", label(button(p, "Resume", cam, d, "OnResume")));
-		d.Set("textRetry", label(button(p, "Retry", cam, d, "OnRetry")));
-		d.Set("textGameControls", label(button(p, "Game Controls", cam, d, "OnGameControls")));
-		d.Set("textCameraControls", label(button(p, "Camera Controls", cam, d, "OnCameraControls")));
-		d.Set("textSounds", label(button(p, "Sounds", cam, d, "OnSounds")));
-		button(p, "Credits", cam, d, "OnCredits");
-		d.Set("textExit", label(button(p, "Exit", cam, d, "OnExit")));
-		d.Set("skipNextButton", button(p, "Skip Next", cam, d, "OnSkipNext").gameObject);
-		d.Set("skipPrevButton", button(p, "Skip Prev", cam, d, "OnSkipPrev").gameObject);
+		d.Set("textResume", label(Inspector.Button(p, "Resume", cam, d, "OnResume")));
+		d.Set("textRetry", label(Inspector.Button(p, "Retry", cam, d, "OnRetry")));
+		d.Set("textGameControls", label(Inspector.Button(p, "Game Controls", cam, d, "OnGameControls")));
+		d.Set("textCameraControls", label(Inspector.Button(p, "Camera Controls", cam, d, "OnCameraControls")));
+		d.Set("textSounds", label(Inspector.Button(p, "Sounds", cam, d, "OnSounds")));
+		Inspector.Button(p, "Credits", cam, d, "OnCredits");
+		d.Set("textExit", label(Inspector.Button(p, "Exit", cam, d, "OnExit")));
+		d.Set("skipNextButton", Inspector.Button(p, "Skip Next", cam, d, "OnSkipNext").gameObject);
+		d.Set("skipPrevButton", Inspector.Button(p, "Skip Prev", cam, d, "OnSkipPrev").gameObject);
 		return d.gameObject;
 	}
 
@@ -58,10 +58,10 @@ public static class Dialogs
 		d.radioVisualPad = radio(p, "Visual Pad", 0, cam, d, "RadioButtonSelectedVisualPad");
 		d.radioAccelerator = radio(p, "Accelerator", 0, cam, d, "RadioButtonSelectedAccelerator");
 		d.textCubeSpeed = p.Make<SpriteText>("Cube Speed Label");
-		d.sliderCubeSpeed = control<UISlider>(p, "CubeSpeed", cam, null, "");
+		d.sliderCubeSpeed = Inspector.Control<UISlider>(p, "CubeSpeed", cam, null, "");
 		d.radioRightHander = radio(p, "Right Hand", 1, cam, d, "RadioButtonSelectedRightHander");
 		d.radioLeftHander = radio(p, "Left Hand", 1, cam, d, "RadioButtonSelectedLeftHander");
-		button(p, "Close", cam, d, "OnClose");
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -72,12 +72,12 @@ public static class Dialogs
 		d.radioSlidePad = radio(p, "Slide Pad", 0, cam, d, "RadioButtonSelectedSlidePad");
 		d.radioVisualPad = radio(p, "Visual Pad", 0, cam, d, "RadioButtonSelectedVisualPad");
 		d.textRotateSpeed = p.Make<SpriteText>("Rotate Speed Label");
-		d.sliderRotateSpeed = control<UISlider>(p, "RotateSpeed", cam, null, "");
+		d.sliderRotateSpeed = Inspector.Control<UISlider>(p, "RotateSpeed", cam, null, "");
 		d.textZoomSpeed = p.Make<SpriteText>("Zoom Speed Label");
-		d.sliderZoomSpeed = control<UISlider>(p, "ZoomSpeed", cam, null, "");
+		d.sliderZoomSpeed = Inspector.Control<UISlider>(p, "ZoomSpeed", cam, null, "");
 		d.radioOrthographic = radio(p, "Orthographic", 1, cam, d, "RadioButtonSelectedOrthographic");
 		d.radioPerspective = radio(p, "Perspective", 1, cam, d, "RadioButtonSelectedPerspective");
-		button(p, "Close", cam, d, "OnClose");
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -86,10 +86,10 @@ public static class Dialogs
 		DialogSounds d = dialog<DialogSounds>("DialogSounds", "Sounds", GuiManager.GuiLayer.Option, out Camera cam, out GameObject p);
 		d.textTitle = p.Make<SpriteText>("Title");
 		d.textBgmVolume = p.Make<SpriteText>("Music Volume Label");
-		d.sliderBgmVolume = control<UISlider>(p, "MusicVolume", cam, null, "");
+		d.sliderBgmVolume = Inspector.Control<UISlider>(p, "MusicVolume", cam, null, "");
 		d.textSeVolume = p.Make<SpriteText>("Effects Volume Label");
-		d.sliderSeVolume = control<UISlider>(p, "EffectsVolume", cam, null, "");
-		button(p, "Close", cam, d, "OnClose");
+		d.sliderSeVolume = Inspector.Control<UISlider>(p, "EffectsVolume", cam, null, "");
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -99,9 +99,9 @@ public static class Dialogs
 		d.textTitle = p.Make<SpriteText>("Title");
 		d.radioLanguageEN = radio(p, "English", 0, cam, d, "RadioButtonSelectedLanguageEN");
 		d.radioLanguageJP = radio(p, "Japanese", 0, cam, d, "RadioButtonSelectedLanguageJP");
-		d.textResetConfigs = label(button(p, "Reset Configs", cam, d, "OnResetConfigs"));
-		d.textResetGame = label(button(p, "Reset Game", cam, d, "OnResetGame"));
-		button(p, "Close", cam, d, "OnClose");
+		d.textResetConfigs = label(Inspector.Button(p, "Reset Configs", cam, d, "OnResetConfigs"));
+		d.textResetGame = label(Inspector.Button(p, "Reset Game", cam, d, "OnResetGame"));
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -117,7 +117,7 @@ public static class Dialogs
 		version.gameObject.SetActive(false);
 		end.gameObject.SetActive(false);
 		d.Set("panelList", new UIPanel[] { version, end });
-		button(p, "Close", cam, d, "OnClose");
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -126,13 +126,13 @@ public static class Dialogs
 		DialogSecret d = dialog<DialogSecret>("DialogSecret", "Secret", GuiManager.GuiLayer.Option, out Camera cam, out GameObject p);
 		d.textTitle = p.Make<SpriteText>("Title");
 		d.textGameEffectsTitle = p.Make<SpriteText>("Game Effects Label");
-		button(p, "Effects Prev", cam, d, "OnPrevGameEffectsValue");
+		Inspector.Button(p, "Effects Prev", cam, d, "OnPrevGameEffectsValue");
 		d.textGameEffectsValue = p.Make<SpriteText>("Game Effects");
-		button(p, "Effects Next", cam, d, "OnNextGameEffectsValue");
+		Inspector.Button(p, "Effects Next", cam, d, "OnNextGameEffectsValue");
 		d.textFpsTitle = p.Make<SpriteText>("Show FPS Label");
 		d.radioFpsOn = radio(p, "FPS On", 0, cam, d, "RadioButtonSelectedFpsOn");
 		d.radioFpsOff = radio(p, "FPS Off", 0, cam, d, "RadioButtonSelectedFpsOff");
-		button(p, "Close", cam, d, "OnClose");
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -140,10 +140,10 @@ public static class Dialogs
 	{
 		DialogHowTo d = dialog<DialogHowTo>("DialogHowTo", "How To", GuiManager.GuiLayer.Option, out Camera cam, out GameObject p);
 		d.textTitle = p.Make<SpriteText>("Title");
-		d.textCubeControl = label(button(p, "Cube Control", cam, d, "OnCubeControl"));
-		d.textCameraControl = label(button(p, "Camera Control", cam, d, "OnCameraControl"));
-		d.textBasicRule = label(button(p, "Basic Rule", cam, d, "OnBasicRule"));
-		button(p, "Close", cam, d, "OnClose");
+		d.textCubeControl = label(Inspector.Button(p, "Cube Control", cam, d, "OnCubeControl"));
+		d.textCameraControl = label(Inspector.Button(p, "Camera Control", cam, d, "OnCameraControl"));
+		d.textBasicRule = label(Inspector.Button(p, "Basic Rule", cam, d, "OnBasicRule"));
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -155,9 +155,9 @@ public static class Dialogs
 			textInfo(p.Make<SpriteText>("Title"), key + "_title"),
 			textInfo(p.Make<SpriteText>("Text"), key + "_text"),
 		});
-		button(p, "Prev", cam, d, "OnPrev");
-		button(p, "Next", cam, d, "OnNext");
-		button(p, "Close", cam, d, "OnClose");
+		Inspector.Button(p, "Prev", cam, d, "OnPrev");
+		Inspector.Button(p, "Next", cam, d, "OnNext");
+		Inspector.Button(p, "Close", cam, d, "OnClose");
 		return d.gameObject;
 	}
 
@@ -177,24 +177,9 @@ public static class Dialogs
 		return d;
 	}
 
-	static T control<T>(GameObject parent, string name, Camera cam, MonoBehaviour script, string method) where T : UIControlBase
-	{
-		T c = parent.Make<T>(name);
-		c.gameObject.layer = LayerMask.NameToLayer("GUI");
-		c.renderCamera = cam;
-		c.scriptWithMethodToInvoke = script;
-		c.methodToInvoke = method;
-		return c;
-	}
-
-	static UIButton button(GameObject parent, string name, Camera cam, MonoBehaviour script, string method)
-	{
-		return control<UIButton>(parent, name, cam, script, method);
-	}
-
 	static UIRadioBtn radio(GameObject parent, string name, int group, Camera cam, MonoBehaviour script, string method)
 	{
-		UIRadioBtn r = control<UIRadioBtn>(parent, name, cam, script, method);
+		UIRadioBtn r = Inspector.Control<UIRadioBtn>(parent, name, cam, script, method);
 		r.radioGroup = group;
 		return r;
 	}

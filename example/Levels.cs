@@ -343,16 +343,6 @@ public static class Levels
 		return parent.Make<UIPanel>(name);
 	}
 
-	static UIButton button(GameObject parent, string name, Camera cam, MonoBehaviour script, string method)
-	{
-		UIButton b = parent.Make<UIButton>(name);
-		b.gameObject.layer = LayerMask.NameToLayer("GUI");
-		b.renderCamera = cam;
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b;
-	}
-
 	/// <summary>A pad of the slide or tilt controller: its indicator and the cursor that moves over it.</summary>
 	static UIPanel pad(GameObject parent, string name, Camera cam, out PackedSprite indicator, out PackedSprite cursor)
 	{
@@ -397,7 +387,7 @@ public static class Levels
 	{
 		GameObject buttons = panel.Child("Buttons");
 		foreach (string d in new[] { "North", "East", "South", "West" })
-			button(buttons, d, cam, c, "On" + d);
+			Inspector.Button(buttons, d, cam, c, "On" + d);
 		return buttons.transform;
 	}
 
@@ -414,13 +404,13 @@ public static class Levels
 		if (buttons)
 			foreach (UIPanel side in new[] { c.PanelLeftSide, c.PanelRightSide })
 			{
-				button(side.gameObject, "Zoom In", cam, c, "OnZoomIn");
-				button(side.gameObject, "Zoom Out", cam, c, "OnZoomOut");
-				button(side.gameObject, "Orbit Left", cam, c, "OnTurnLeftOrbit");
-				button(side.gameObject, "Orbit Right", cam, c, "OnTurnRightOrbit");
-				button(side.gameObject, "Orbit Up", cam, c, "OnTurnUpOrbit");
-				button(side.gameObject, "Orbit Down", cam, c, "OnTurnDownOrbit");
-				button(side.gameObject, "Reset Camera", cam, c, "OnResetCamera");
+				Inspector.Button(side.gameObject, "Zoom In", cam, c, "OnZoomIn");
+				Inspector.Button(side.gameObject, "Zoom Out", cam, c, "OnZoomOut");
+				Inspector.Button(side.gameObject, "Orbit Left", cam, c, "OnTurnLeftOrbit");
+				Inspector.Button(side.gameObject, "Orbit Right", cam, c, "OnTurnRightOrbit");
+				Inspector.Button(side.gameObject, "Orbit Up", cam, c, "OnTurnUpOrbit");
+				Inspector.Button(side.gameObject, "Orbit Down", cam, c, "OnTurnDownOrbit");
+				Inspector.Button(side.gameObject, "Reset Camera", cam, c, "OnResetCamera");
 			}
 		return c.gameObject;
 	}
@@ -431,9 +421,9 @@ public static class Levels
 		CommonController c = controller<CommonController>("CommonController", out Camera cam);
 		c.PanelButtons = panel(c.gameObject, "Common Buttons");
 		GameObject p = c.PanelButtons.gameObject;
-		button(p, "Pause", cam, c, "OnPause");
-		c.Set("buttonGuide", button(p, "Guide", cam, c, "OnGuide"));
-		button(p, "Retry", cam, c, "OnRetry");
+		Inspector.Button(p, "Pause", cam, c, "OnPause");
+		c.Set("buttonGuide", Inspector.Button(p, "Guide", cam, c, "OnGuide"));
+		Inspector.Button(p, "Retry", cam, c, "OnRetry");
 		c.Set("panelDefault", c.PanelButtons);
 		return c.gameObject;
 	}
@@ -493,9 +483,9 @@ public static class Levels
 		r.PanelPopup = hiddenWith<SpriteText>(go, "Popup", "Popup Text");
 		r.PanelButtonWindow = hidden(go, "Button Window");
 		GameObject w = r.PanelButtonWindow.gameObject;
-		button(w, "Replay", cam, r, "GoToReplay");
-		r.ButtonNextLevel = button(w, "Next Level", cam, r, "GoToNextLevel");
-		button(w, "Menu", cam, r, "GoToMenu");
+		Inspector.Button(w, "Replay", cam, r, "GoToReplay");
+		r.ButtonNextLevel = Inspector.Button(w, "Next Level", cam, r, "GoToNextLevel");
+		Inspector.Button(w, "Menu", cam, r, "GoToMenu");
 		r.PrefabFireworksS = Effects.Burst("FireworksS");
 		r.PrefabFireworksM = Effects.Burst("FireworksM");
 		r.PrefabFireworksL = Effects.Burst("FireworksL");

@@ -151,10 +151,7 @@ public static class Menu
 	/// <summary>A button on the GUI layer, seen by the GUI camera, wired to the menu's handler and maybe a panel.</summary>
 	static UIButton button(GameObject parent, string name, Camera cam, MainMenu menu, string method, string bringIn = "")
 	{
-		UIButton b = gui(parent.Child(name)).AddComponent<UIButton>();
-		b.renderCamera = cam;
-		b.scriptWithMethodToInvoke = menu;
-		b.methodToInvoke = method;
+		UIButton b = Inspector.Button(parent, name, cam, menu, method);
 		b.bringInPanel = bringIn;
 		return b;
 	}
