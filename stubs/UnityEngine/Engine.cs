@@ -46,7 +46,6 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		/// <summary>Registers what Resources.Load(path) serves; built once, as a prefab, on first load.</summary>
 		public static void RegisterResource(string path, Func<Object> make) { resourceMakers[path] = make; resources.Remove(path); }
@@ -290,8 +289,6 @@ namespace UnityEngine
 		}
 
 		internal static object Call(Component target, string name) { return Send(target, name); }
-
-		internal static bool Has(Component target, string name) { return find(target.GetType(), name) != null; }
 
 		/// <summary>Sends a message to every live behaviour of a game object (used for trigger events).</summary>
 		internal static void SendToObject(GameObject go, string name, params object[] args)

@@ -73,7 +73,6 @@ namespace UnityEngine
 		}
 
 		public static void LoadLevel(string name) { Engine.QueueLoad(name, false); }
-		public static void LoadLevelAdditive(string name) { Engine.QueueLoad(name, true); }
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string name)
 		{

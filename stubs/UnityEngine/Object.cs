@@ -149,15 +149,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : Component
-		{
-			List<T> list = new List<T>();
-			foreach (GameObject go in transform.Subtree())
-				foreach (Component c in go.components)
-					if (c is T t && !c.destroyed) list.Add(t);
-			return list.ToArray();
-		}
-
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			GameObject[] all = FindGameObjectsWithTag(tag);
@@ -170,13 +161,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.SceneObjects())
 				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
 			return list.ToArray();
-		}
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.name == name && go.activeInHierarchy) return go;
-			return null;
 		}
 	}
 
@@ -200,7 +184,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -326,9 +309,5 @@ namespace UnityEngine
 		{
 			localRotation = localRotation * Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis);
 		}
-
-		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-
-		public void Translate(Vector3 delta) { position = position + delta; }
 	}
 }
