@@ -34,18 +34,20 @@ public static class Boot
 	/// </summary>
 	public static AreaData[] Catalogue = DefaultCatalogue();
 
-	/// <summary>Two areas of three levels; the first area and its first level unlocked. Hints are the winning orders.</summary>
+	/// <summary>Two areas of three levels; the first area and its first level unlocked. Hints are the winning orders.
+	/// A demo (CUBE_GAME_DEMO=1) has Level 1-3 and Area 2 power-locked: they are in the full game only.</summary>
 	public static AreaData[] DefaultCatalogue()
 	{
+		bool demo = Environment.GetEnvironmentVariable("CUBE_GAME_DEMO") == "1";
 		return new[]
 		{
 			new AreaData { Name = "Area 1", Thumbnail = "Area1", Lock = AreaInfo.Lock.UnLocked, Levels = new[]
 			{
 				new LevelData { Scene = "Level 1-1", Name = "1-1", Hint = "WW", BestCouples = 1, Moves = 2, Difficulty = LevelInfo.DifficultyLevel.Tutorial, Lock = LevelInfo.Lock.UnLocked },
 				new LevelData { Scene = "Level 1-2", Name = "1-2", Hint = "WWW", BestCouples = 1, Moves = 3, Difficulty = LevelInfo.DifficultyLevel.Easy },
-				new LevelData { Scene = "Level 1-3", Name = "1-3", Hint = "SW", BestCouples = 1, Moves = 2, Difficulty = LevelInfo.DifficultyLevel.Easy },
+				new LevelData { Scene = "Level 1-3", Name = "1-3", Hint = "SW", BestCouples = 1, Moves = 2, Difficulty = LevelInfo.DifficultyLevel.Easy, Lock = demo ? LevelInfo.Lock.PowerLocked : LevelInfo.Lock.Locked },
 			} },
-			new AreaData { Name = "Area 2", Thumbnail = "Area2", Levels = new[]
+			new AreaData { Name = "Area 2", Thumbnail = "Area2", Lock = demo ? AreaInfo.Lock.PowerLocked : AreaInfo.Lock.Locked, Levels = new[]
 			{
 				new LevelData { Scene = "Level 2-1", Name = "2-1", Hint = "EEW", BestCouples = 1, Moves = 3, Difficulty = LevelInfo.DifficultyLevel.Medium, Lock = LevelInfo.Lock.UnLocked },
 				new LevelData { Scene = "Level 2-2", Name = "2-2", Hint = "EENW", BestCouples = 1, Moves = 4, Difficulty = LevelInfo.DifficultyLevel.Medium },
@@ -129,7 +131,9 @@ public static class Boot
 			.Set("urlAppReview", "https://example.com/cube-couples/review")
 			.Set("urlAppFacebook", "https://example.com/cube-couples/facebook")
 			.Set("urlAppTwitter", "https://example.com/cube-couples/twitter")
-			.Set("urlAppStore", "https://example.com/cube-couples/store");
+			.Set("urlAppStore", "https://example.com/cube-couples/store")
+			.Set("isDemo", Environment.GetEnvironmentVariable("CUBE_GAME_DEMO") == "1")
+			.Set("isDebug", Environment.GetEnvironmentVariable("CUBE_GAME_DEBUG") == "1");
 	}
 
 	public static UserData UserDataPrefab()

@@ -50,6 +50,27 @@ public static class Host
 		return false;
 	}
 
+	/// <summary>A finger down on the control in one frame, the tap taken at the end of it, and the finger
+	/// lifted in the next frame at the same point, so no controller takes it for a move.</summary>
+	public static bool Press(string name)
+	{
+		GameObject go = Find(name);
+		UIControlBase control = go ? go.GetComponent<UIControlBase>() : null;
+		Vector2 at = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+		if (control && control.renderCamera && control.renderCamera.orthographic)
+		{
+			Camera cam = control.renderCamera;
+			Vector3 p = cam.transform.InverseTransformPoint(go.transform.position) * (UnityEngine.Screen.height / 2f / cam.orthographicSize);
+			at += new Vector2(p.x, p.y);
+		}
+		Input.SetTouches(new Touch(0, at, TouchPhase.Began));
+		Engine.Step(Frame);
+		bool taken = Tap(name);
+		Input.SetTouches(new Touch(0, at, TouchPhase.Ended));
+		Engine.Step(Frame);
+		return taken;
+	}
+
 	/// <summary>A slider moved to the value (0..1).</summary>
 	public static bool Slide(string name, float value)
 	{
@@ -73,6 +94,22 @@ public static class Host
 		Engine.Step(Frame);
 	}
 
+	/// <summary>Two fingers down at the two points move together by the offset over a few frames, then are lifted.</summary>
+	public static void Drag(Vector2 first, Vector2 second, Vector2 by)
+	{
+		Input.SetTouches(new Touch(0, first, TouchPhase.Began), new Touch(1, second, TouchPhase.Began));
+		Engine.Step(Frame);
+		const int steps = 6;
+		for (int i = 1; i <= steps; i++)
+		{
+			Vector2 moved = by * ((float)i / steps);
+			Input.SetTouches(new Touch(0, first + moved, TouchPhase.Moved), new Touch(1, second + moved, TouchPhase.Moved));
+			Engine.Step(Frame);
+		}
+		Input.SetTouches(new Touch(0, first + by, TouchPhase.Ended), new Touch(1, second + by, TouchPhase.Ended));
+		Engine.Step(Frame);
+	}
+
 	/// <summary>What the screen shows: active panels, texts, sprite states and immediate-mode GUI.</summary>
 	public static string Screen()
 	{
@@ -88,12 +125,13 @@ public static class Host
 		return string.Join("\n", lines);
 	}
 
-	const string help = "commands: tap <object> | slide <object> <0..1> | click <gui button text> | swipe x1 y1 x2 y2 "
-		+ "| pinch x1 y1 x2 y2 d | tilt x y z | wait <seconds> | show | log | quit";
+	const string help = "commands: tap <object> | slide <object> <0..1> | click <gui button text> [#n] | swipe x1 y1 x2 y2 "
+		+ "| drag x1 y1 x2 y2 dx dy | pinch x1 y1 x2 y2 d | tilt x y z | net on|off | wait <seconds> | show | log | quit";
 
 	public static void Main(string[] args)
 	{
 		bool verbose = true;
+		if (Environment.GetEnvironmentVariable("CUBE_GAME_OFFLINE") == "1") Application.internetReachability = NetworkReachability.NotReachable;
 		Start(args.Length > 0 ? string.Join(" ", args) : "Root Scene");
 		Engine.RunUntil(() => false, 4f, Frame);
 		Console.WriteLine(Screen());
@@ -107,10 +145,20 @@ public static class Host
 			float f(int i) { return float.Parse(w[i], System.Globalization.CultureInfo.InvariantCulture); }
 			switch (w[0])
 			{
-			case "tap": Console.WriteLine(Tap(rest) ? "tapped " + rest : "no control " + rest + " to tap"); Engine.Run(0.5f, Frame); break;
+			case "tap": Console.WriteLine(Press(rest) ? "tapped " + rest : "no control " + rest + " to tap"); Engine.Run(0.5f, Frame); break;
 			case "slide": Console.WriteLine(Slide(w[1], f(2)) ? "slid" : "no slider " + w[1]); Engine.Run(0.2f, Frame); break;
-			case "click": GUI.Click(rest); Engine.Run(0.2f, Frame); break;
+			case "click":
+				int nth = 1;
+				if (w.Length > 2 && w[w.Length - 1].StartsWith("#") && int.TryParse(w[w.Length - 1].Substring(1), out nth))
+					rest = rest.Substring(0, rest.Length - w[w.Length - 1].Length).TrimEnd();
+				else nth = 1;
+				GUI.Click(rest, nth); Engine.Run(0.2f, Frame); break;
 			case "swipe": Swipe(new Vector2(f(1), f(2)), new Vector2(f(3), f(4))); Engine.Run(0.5f, Frame); break;
+			case "drag": Drag(new Vector2(f(1), f(2)), new Vector2(f(3), f(4)), new Vector2(f(5), f(6))); Engine.Run(0.5f, Frame); break;
+			case "net":
+				Application.internetReachability = w.Length > 1 && w[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+				Console.WriteLine("network " + Application.internetReachability);
+				break;
 			case "pinch":
 				Input.SetTouches(new Touch(0, new Vector2(f(1), f(2)), TouchPhase.Began), new Touch(1, new Vector2(f(3), f(4)), TouchPhase.Began));
 				Engine.Step(Frame);

@@ -53,6 +53,7 @@ public class GimmickTests
 		at(2, 2, "Cube A");
 		at(1, 2, "Cube B");
 		Assert.Null(Host.Find("DummyCubeCollider(Clone)"));	// shown only while the cube slides
+		Assert.NotNull(Host.Find("FlashCube(Clone)"));	// the delivered couple's flash stays on
 		Assert.Equal(3, score().Moves);
 		Assert.Equal("Complete", played.Get("state").ToString());
 		Assert.Empty(Engine.Exceptions);

@@ -143,11 +143,29 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
 
-		public static void SetTouches(params Touch[] now) { touches.Clear(); touches.AddRange(now); }
+		/// <summary>Sets this frame's touches; a moved first finger gives its movement in pixels as the
+		/// "Mouse X" and "Mouse Y" axes, as a device's mouse emulation does.</summary>
+		public static void SetTouches(params Touch[] now)
+		{
+			touches.Clear();
+			touches.AddRange(now);
+			if (now.Length == 0 || now[0].phase != TouchPhase.Moved || previous == null) return;
+			axes["Mouse X"] = now[0].position.x - previous.Value.x;
+			axes["Mouse Y"] = now[0].position.y - previous.Value.y;
+		}
+
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 
-		internal static void EndFrame() { touches.Clear(); axes.Clear(); }
-		internal static void Reset() { EndFrame(); acceleration = new Vector3(0, 0, -1f); }
+		static Vector2? previous;
+
+		internal static void EndFrame()
+		{
+			previous = touches.Count > 0 ? touches[0].position : (Vector2?)null;
+			touches.Clear();
+			axes.Clear();
+		}
+
+		internal static void Reset() { EndFrame(); previous = null; acceleration = new Vector3(0, 0, -1f); }
 	}
 
 	public static class Screen
@@ -272,8 +290,17 @@ namespace UnityEngine
 			get { return playStartedAt >= 0 && clip != null && (loop || Time.realtimeSinceStartup - playStartedAt < clip.length); }
 		}
 
-		public void Play() { playStartedAt = Time.realtimeSinceStartup; }
-		public void Stop() { playStartedAt = -1f; }
+		public void Play()
+		{
+			playStartedAt = Time.realtimeSinceStartup;
+			Debug.Log("Sound play " + (clip ? clip.name : "(no clip)") + " volume " + volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + (loop ? " looping" : ""));
+		}
+
+		public void Stop()
+		{
+			playStartedAt = -1f;
+			Debug.Log("Sound stop " + (clip ? clip.name : "(no clip)"));
+		}
 		public void PlayOneShot(AudioClip clip, float volumeScale) { OneShots.Add(new KeyValuePair<AudioClip, float>(clip, volumeScale)); }
 	}
 
@@ -356,16 +383,17 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public delegate void WindowFunction(int id);
-		static readonly List<string> clicks = new List<string>();
-		static readonly List<string> pending = new List<string>();
+		/// <summary>Clicks as the button's text and which shown button with that text (from 1).</summary>
+		static readonly List<KeyValuePair<string, int>> clicks = new List<KeyValuePair<string, int>>();
+		static readonly List<KeyValuePair<string, int>> pending = new List<KeyValuePair<string, int>>();
 		/// <summary>The buttons and labels the last frame's OnGUI calls showed, for the host to print.</summary>
 		public static readonly List<string> Shown = new List<string>();
 		static readonly List<string> showing = new List<string>();
 		public static bool enabled = true;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 
-		/// <summary>The host's click on the button with this text, taken in the next frame's OnGUI.</summary>
-		public static void Click(string text) { pending.Add(text); }
+		/// <summary>The host's click on the nth shown button with this text, taken in the next frame's OnGUI.</summary>
+		public static void Click(string text, int nth = 1) { pending.Add(new KeyValuePair<string, int>(text, nth)); }
 
 		internal static void Reset() { clicks.Clear(); pending.Clear(); Shown.Clear(); showing.Clear(); enabled = true; }
 
@@ -380,7 +408,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			foreach (string c in clicks) Debug.LogWarning("No button \"" + c + "\" was shown");
+			foreach (KeyValuePair<string, int> c in clicks) Debug.LogWarning("No button \"" + c.Key + "\" #" + c.Value + " was shown");
 			Shown.Clear();
 			Shown.AddRange(showing);
 		}
@@ -388,7 +416,8 @@ namespace UnityEngine
 		public static bool Button(Rect rect, string text)
 		{
 			showing.Add("[" + text + "]");
-			return enabled && clicks.Remove(text);
+			int nth = showing.FindAll(s => s == "[" + text + "]").Count;
+			return enabled && clicks.Remove(new KeyValuePair<string, int>(text, nth));
 		}
 
 		public static bool RepeatButton(Rect rect, string text) { return Button(rect, text); }

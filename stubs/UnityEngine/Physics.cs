@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): box and sphere colliders, rays, rigidbodies that fall
-// under gravity and come to rest on what is under them, and trigger enter/exit. Written for this
-// project; plain geometry, no physics engine.
+// under gravity and come to rest on what is under them, and trigger enter/exit (none for a collider
+// switched off or destroyed). Written for this project; plain geometry, no physics engine.
 using System;
 using System.Collections.Generic;
 
@@ -242,7 +242,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<Collider, Collider> pair in now)
 				if (!touching.Contains(pair)) send(pair, "OnTriggerEnter");
 			foreach (KeyValuePair<Collider, Collider> pair in touching)
-				if (!now.Contains(pair) && pair.Key && pair.Value) send(pair, "OnTriggerExit");
+				if (!now.Contains(pair) && pair.Key.live && pair.Value.live) send(pair, "OnTriggerExit");
 			touching.Clear();
 			touching.UnionWith(now);
 		}
