@@ -149,9 +149,12 @@ public static class Host
 			case "slide": Console.WriteLine(Slide(w[1], f(2)) ? "slid" : "no slider " + w[1]); Engine.Run(0.2f, Frame); break;
 			case "click":
 				int nth = 1;
-				if (w.Length > 2 && w[w.Length - 1].StartsWith("#") && int.TryParse(w[w.Length - 1].Substring(1), out nth))
-					rest = rest.Substring(0, rest.Length - w[w.Length - 1].Length).TrimEnd();
-				else nth = 1;
+				string last = w[w.Length - 1];
+				if (w.Length > 2 && last.StartsWith("#") && int.TryParse(last.Substring(1), out int n))
+				{
+					nth = n;
+					rest = rest.Substring(0, rest.Length - last.Length).TrimEnd();
+				}
 				GUI.Click(rest, nth); Engine.Run(0.2f, Frame); break;
 			case "swipe": Swipe(new Vector2(f(1), f(2)), new Vector2(f(3), f(4))); Engine.Run(0.5f, Frame); break;
 			case "drag": Drag(new Vector2(f(1), f(2)), new Vector2(f(3), f(4)), new Vector2(f(5), f(6))); Engine.Run(0.5f, Frame); break;
