@@ -82,31 +82,31 @@ public static class Host
 	/// <summary>One finger from one screen point to another over the seconds, then lifted.</summary>
 	public static void Swipe(Vector2 from, Vector2 to, float seconds = 0.2f)
 	{
-		Input.SetTouches(new Touch(0, from, TouchPhase.Began));
+		Fingers(new[] { from }, to - from, seconds);
+	}
+
+	/// <summary>Two fingers down at the two points move together by the offset, then are lifted.</summary>
+	public static void Drag(Vector2 first, Vector2 second, Vector2 by)
+	{
+		Fingers(new[] { first, second }, by, 0.2f);
+	}
+
+	/// <summary>Fingers put down at the points move together by the offset over the seconds, then are lifted.</summary>
+	static void Fingers(Vector2[] at, Vector2 by, float seconds)
+	{
+		Touch[] touches(Vector2 moved, TouchPhase phase)
+		{
+			return at.Select((p, id) => new Touch(id, p + moved, phase)).ToArray();
+		}
+		Input.SetTouches(touches(new Vector2(0, 0), TouchPhase.Began));
 		Engine.Step(Frame);
 		int steps = Math.Max(1, (int)(seconds / Frame));
 		for (int i = 1; i <= steps; i++)
 		{
-			Input.SetTouches(new Touch(0, from + (to - from) * ((float)i / steps), TouchPhase.Moved));
+			Input.SetTouches(touches(by * ((float)i / steps), TouchPhase.Moved));
 			Engine.Step(Frame);
 		}
-		Input.SetTouches(new Touch(0, to, TouchPhase.Ended));
-		Engine.Step(Frame);
-	}
-
-	/// <summary>Two fingers down at the two points move together by the offset over a few frames, then are lifted.</summary>
-	public static void Drag(Vector2 first, Vector2 second, Vector2 by)
-	{
-		Input.SetTouches(new Touch(0, first, TouchPhase.Began), new Touch(1, second, TouchPhase.Began));
-		Engine.Step(Frame);
-		const int steps = 6;
-		for (int i = 1; i <= steps; i++)
-		{
-			Vector2 moved = by * ((float)i / steps);
-			Input.SetTouches(new Touch(0, first + moved, TouchPhase.Moved), new Touch(1, second + moved, TouchPhase.Moved));
-			Engine.Step(Frame);
-		}
-		Input.SetTouches(new Touch(0, first + by, TouchPhase.Ended), new Touch(1, second + by, TouchPhase.Ended));
+		Input.SetTouches(touches(by, TouchPhase.Ended));
 		Engine.Step(Frame);
 	}
 
