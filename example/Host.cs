@@ -54,7 +54,39 @@ public static class Host
 	/// lifted in the next frame at the same point, so no controller takes it for a move.</summary>
 	public static bool Press(string name)
 	{
+		Vector2 at = screenPoint(Find(name));
+		Input.SetTouches(new Touch(0, at, TouchPhase.Began));
+		Engine.Step(Frame);
+		bool taken = Tap(name);
+		Input.SetTouches(new Touch(0, at, TouchPhase.Ended));
+		Engine.Step(Frame);
+		return taken;
+	}
+
+	/// <summary>A finger down on the control, kept still there for the seconds, then lifted in the next
+	/// frame: a repeat button calls its method in each frame it is held, any other control takes a tap.</summary>
+	public static bool Hold(string name, float seconds)
+	{
 		GameObject go = Find(name);
+		UIRepeatButton button = go ? go.GetComponent<UIRepeatButton>() : null;
+		Vector2 at = screenPoint(go);
+		Input.SetTouches(new Touch(0, at, TouchPhase.Began));
+		bool taken = button && button.Hold();
+		Engine.Step(Frame);
+		for (int i = 1; i < Math.Round(seconds / Frame); i++)
+		{
+			Input.SetTouches(new Touch(0, at, TouchPhase.Stationary));
+			Engine.Step(Frame);
+		}
+		if (!button) taken = Tap(name);
+		Input.SetTouches(new Touch(0, at, TouchPhase.Ended));
+		Engine.Step(Frame);
+		return taken;
+	}
+
+	/// <summary>Where the control shows on the screen, seen by its orthographic render camera; else the middle.</summary>
+	static Vector2 screenPoint(GameObject go)
+	{
 		UIControlBase control = go ? go.GetComponent<UIControlBase>() : null;
 		Vector2 at = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
 		if (control && control.renderCamera && control.renderCamera.orthographic)
@@ -63,12 +95,7 @@ public static class Host
 			Vector3 p = cam.transform.InverseTransformPoint(go.transform.position) * (UnityEngine.Screen.height / 2f / cam.orthographicSize);
 			at += new Vector2(p.x, p.y);
 		}
-		Input.SetTouches(new Touch(0, at, TouchPhase.Began));
-		Engine.Step(Frame);
-		bool taken = Tap(name);
-		Input.SetTouches(new Touch(0, at, TouchPhase.Ended));
-		Engine.Step(Frame);
-		return taken;
+		return at;
 	}
 
 	/// <summary>A slider moved to the value (0..1).</summary>
@@ -125,7 +152,7 @@ public static class Host
 		return string.Join("\n", lines);
 	}
 
-	const string help = "commands: tap <object> | slide <object> <0..1> | click <gui button text> [#n] | swipe x1 y1 x2 y2 "
+	const string help = "commands: tap <object> | hold <object> <seconds> | slide <object> <0..1> | click <gui button text> [#n] | swipe x1 y1 x2 y2 "
 		+ "| drag x1 y1 x2 y2 dx dy | pinch x1 y1 x2 y2 d | tilt x y z | net on|off | wait <seconds> | show | log | quit";
 
 	public static void Main(string[] args)
@@ -143,38 +170,46 @@ public static class Host
 			if (w.Length == 0) continue;
 			string rest = line.Trim().Substring(w[0].Length).TrimStart();
 			float f(int i) { return float.Parse(w[i], System.Globalization.CultureInfo.InvariantCulture); }
-			switch (w[0])
+			try
 			{
-			case "tap": Console.WriteLine(Press(rest) ? "tapped " + rest : "no control " + rest + " to tap"); Engine.Run(0.5f, Frame); break;
-			case "slide": Console.WriteLine(Slide(w[1], f(2)) ? "slid" : "no slider " + w[1]); Engine.Run(0.2f, Frame); break;
-			case "click":
-				int nth = 1;
-				string last = w[w.Length - 1];
-				if (w.Length > 2 && last.StartsWith("#") && int.TryParse(last.Substring(1), out int n))
+				switch (w[0])
 				{
-					nth = n;
-					rest = rest.Substring(0, rest.Length - last.Length).TrimEnd();
+				case "tap": Console.WriteLine(Press(rest) ? "tapped " + rest : "no control " + rest + " to tap"); Engine.Run(0.5f, Frame); break;
+				case "hold":
+					if (w.Length < 3) goto default;
+					Console.WriteLine(Hold(string.Join(" ", w.Skip(1).Take(w.Length - 2)), f(w.Length - 1)) ? "held" : "nothing to hold");
+					Engine.Run(0.5f, Frame); break;
+				case "slide": Console.WriteLine(Slide(w[1], f(2)) ? "slid" : "no slider " + w[1]); Engine.Run(0.2f, Frame); break;
+				case "click":
+					int nth = 1;
+					string last = w[w.Length - 1];
+					if (w.Length > 2 && last.StartsWith("#") && int.TryParse(last.Substring(1), out int n))
+					{
+						nth = n;
+						rest = rest.Substring(0, rest.Length - last.Length).TrimEnd();
+					}
+					GUI.Click(rest, nth); Engine.Run(0.2f, Frame); break;
+				case "swipe": Swipe(new Vector2(f(1), f(2)), new Vector2(f(3), f(4))); Engine.Run(0.5f, Frame); break;
+				case "drag": Drag(new Vector2(f(1), f(2)), new Vector2(f(3), f(4)), new Vector2(f(5), f(6))); Engine.Run(0.5f, Frame); break;
+				case "net":
+					Application.internetReachability = w.Length > 1 && w[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+					Console.WriteLine("network " + Application.internetReachability);
+					break;
+				case "pinch":
+					Input.SetTouches(new Touch(0, new Vector2(f(1), f(2)), TouchPhase.Began), new Touch(1, new Vector2(f(3), f(4)), TouchPhase.Began));
+					Engine.Step(Frame);
+					Input.SetTouches(new Touch(0, new Vector2(f(1) - f(5), f(2)), TouchPhase.Moved), new Touch(1, new Vector2(f(3) + f(5), f(4)), TouchPhase.Moved));
+					Engine.Step(Frame);
+					break;
+				case "tilt": Input.acceleration = new Vector3(f(1), f(2), f(3)); Engine.Run(0.5f, Frame); break;
+				case "wait": Engine.Run(f(1), Frame); break;
+				case "show": Console.WriteLine(Screen()); break;
+				case "log": verbose = !verbose; Debug.Quiet = !verbose; break;
+				case "quit": return;
+				default: Console.WriteLine(help); break;
 				}
-				GUI.Click(rest, nth); Engine.Run(0.2f, Frame); break;
-			case "swipe": Swipe(new Vector2(f(1), f(2)), new Vector2(f(3), f(4))); Engine.Run(0.5f, Frame); break;
-			case "drag": Drag(new Vector2(f(1), f(2)), new Vector2(f(3), f(4)), new Vector2(f(5), f(6))); Engine.Run(0.5f, Frame); break;
-			case "net":
-				Application.internetReachability = w.Length > 1 && w[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-				Console.WriteLine("network " + Application.internetReachability);
-				break;
-			case "pinch":
-				Input.SetTouches(new Touch(0, new Vector2(f(1), f(2)), TouchPhase.Began), new Touch(1, new Vector2(f(3), f(4)), TouchPhase.Began));
-				Engine.Step(Frame);
-				Input.SetTouches(new Touch(0, new Vector2(f(1) - f(5), f(2)), TouchPhase.Moved), new Touch(1, new Vector2(f(3) + f(5), f(4)), TouchPhase.Moved));
-				Engine.Step(Frame);
-				break;
-			case "tilt": Input.acceleration = new Vector3(f(1), f(2), f(3)); Engine.Run(0.5f, Frame); break;
-			case "wait": Engine.Run(f(1), Frame); break;
-			case "show": Console.WriteLine(Screen()); break;
-			case "log": verbose = !verbose; Debug.Quiet = !verbose; break;
-			case "quit": return;
-			default: Console.WriteLine(help); break;
 			}
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(help); }
 		}
 	}
 }

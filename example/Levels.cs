@@ -404,12 +404,12 @@ public static class Levels
 		if (buttons)
 			foreach (UIPanel side in new[] { c.PanelLeftSide, c.PanelRightSide })
 			{
-				Inspector.Button(side.gameObject, "Zoom In", cam, c, "OnZoomIn");
-				Inspector.Button(side.gameObject, "Zoom Out", cam, c, "OnZoomOut");
-				Inspector.Button(side.gameObject, "Orbit Left", cam, c, "OnTurnLeftOrbit");
-				Inspector.Button(side.gameObject, "Orbit Right", cam, c, "OnTurnRightOrbit");
-				Inspector.Button(side.gameObject, "Orbit Up", cam, c, "OnTurnUpOrbit");
-				Inspector.Button(side.gameObject, "Orbit Down", cam, c, "OnTurnDownOrbit");
+				side.gameObject.Control<UIRepeatButton>("Zoom In", cam, c, "OnZoomIn");
+				side.gameObject.Control<UIRepeatButton>("Zoom Out", cam, c, "OnZoomOut");
+				side.gameObject.Control<UIRepeatButton>("Orbit Left", cam, c, "OnTurnLeftOrbit");
+				side.gameObject.Control<UIRepeatButton>("Orbit Right", cam, c, "OnTurnRightOrbit");
+				side.gameObject.Control<UIRepeatButton>("Orbit Up", cam, c, "OnTurnUpOrbit");
+				side.gameObject.Control<UIRepeatButton>("Orbit Down", cam, c, "OnTurnDownOrbit");
 				Inspector.Button(side.gameObject, "Reset Camera", cam, c, "OnResetCamera");
 			}
 		return c.gameObject;

@@ -1,5 +1,5 @@
-// Stand-in for the EZ GUI plugin: controls (UIButton, UIRadioBtn, UISlider) and the scroll list, written
-// for this project from the game's calls. There is no finger: the host and tests call Tap() / Slide(v),
+// Stand-in for the EZ GUI plugin: controls (UIButton, UIRepeatButton, UIRadioBtn, UISlider) and the scroll list, written
+// for this project from the game's calls. There is no finger: the host and tests call Tap() / Slide(v) / Hold(),
 // which fire the change delegate and then the method wired in the inspector, as a touch would.
 using System;
 using System.Collections.Generic;
@@ -112,6 +112,27 @@ public class UIButton : UIControlBase
 		else if (bringInPrevious) manager.BringInPrevious();
 		else manager.BringIn(bringInPanel);
 		return true;
+	}
+}
+
+/// <summary>A button that, while a finger holds it down, calls its method at the end of every frame from
+/// the press on; not in the frame the finger is lifted.</summary>
+public class UIRepeatButton : UIButton
+{
+	bool held;
+
+	/// <summary>The finger goes down on the button in this frame. Returns whether it was taken.</summary>
+	public bool Hold()
+	{
+		held = CanTap();
+		return held;
+	}
+
+	void LateUpdate()
+	{
+		if (!held) return;
+		held = Input.touchCount > 0 && Input.GetTouch(0).phase != TouchPhase.Ended && CanTap();
+		if (held) Fire();
 	}
 }
 
