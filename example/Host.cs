@@ -51,20 +51,15 @@ public static class Host
 	}
 
 	/// <summary>A finger down on the control in one frame, the tap taken at the end of it, and the finger
-	/// lifted in the next frame at the same point, so no controller takes it for a move.</summary>
+	/// lifted in the next frame at the same point, so no controller takes it for a move: a one-frame hold.</summary>
 	public static bool Press(string name)
 	{
-		Vector2 at = screenPoint(Find(name));
-		Input.SetTouches(new Touch(0, at, TouchPhase.Began));
-		Engine.Step(Frame);
-		bool taken = Tap(name);
-		Input.SetTouches(new Touch(0, at, TouchPhase.Ended));
-		Engine.Step(Frame);
-		return taken;
+		return Hold(name, Frame);
 	}
 
 	/// <summary>A finger down on the control, kept still there for the seconds, then lifted in the next
-	/// frame: a repeat button calls its method in each frame it is held, any other control takes a tap.</summary>
+	/// frame: a repeat button calls its method in each frame it is held; else the first control of that name
+	/// that can takes a tap before the lift.</summary>
 	public static bool Hold(string name, float seconds)
 	{
 		GameObject go = Find(name);
@@ -78,7 +73,7 @@ public static class Host
 			Input.SetTouches(new Touch(0, at, TouchPhase.Stationary));
 			Engine.Step(Frame);
 		}
-		if (!button) taken = Tap(name);
+		if (!taken) taken = Tap(name);
 		Input.SetTouches(new Touch(0, at, TouchPhase.Ended));
 		Engine.Step(Frame);
 		return taken;
