@@ -83,9 +83,8 @@ public static class Boot
 	}
 
 	/// <summary>
-	/// Starts the game from "Root Scene" and runs until the title is in and the fade-in is over. The
-	/// boot's fades are instant (FpsWatcher has no score in the first second), so it waits out MainMenu's
-	/// delayed begin too, which brings the title in once more.
+	/// Starts the game from "Root Scene" and runs until the title is in and the fade-in is over. It
+	/// waits out MainMenu's delayed begin too, which may bring the title in once more.
 	/// </summary>
 	public static bool ToTitle()
 	{

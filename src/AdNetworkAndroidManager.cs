@@ -231,7 +231,7 @@ public class AdNetworkAndroidManager : AdNetworkBase
 	{
 		Debug.Log(transform.name + " : destroyAdMob");
 		AdMobAndroid.destroyBanner();
-		Destroy(instanceAdMobAndroidManager.transform.gameObject);
+		if (instanceAdMobAndroidManager != null) Destroy(instanceAdMobAndroidManager.transform.gameObject);
 		instanceAdMobAndroidManager = null;
 	}
 

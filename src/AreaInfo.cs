@@ -39,7 +39,7 @@ public class AreaInfo : MonoBehaviour
 
 	void Awake()
 	{
-		if (areaName == null)
+		if (string.IsNullOrEmpty(areaName))
 		{
 			Debug.LogError(transform.name + " : AreaNameが指定されていません。");
 		}

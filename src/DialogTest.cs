@@ -67,9 +67,7 @@ public class DialogTest : MonoBehaviour {
 		if (GUI.Button(new Rect(Screen.width-64, Screen.height-32, 64, 32), "韓国語")) {
 			if (language != (int)StringsManager.LANGUAGE.KOREAN) {
 				language = (int)StringsManager.LANGUAGE.KOREAN;
-				// This loads the Japanese table while language becomes KOREAN, so the label and
-				// the message text still switch.
-				StringsManager.LoadStrings((int)StringsManager.LANGUAGE.JAPANESE);
+				StringsManager.LoadStrings((int)StringsManager.LANGUAGE.KOREAN);
 			}
 		}
 		string str = string.Empty;
@@ -94,6 +92,8 @@ public class DialogTest : MonoBehaviour {
 			dialog = ((GameObject)Instantiate(Resources.Load(pathDialogMessageBox))).GetComponent<DialogBase>();
 			if (dialog == null) {
 				Debug.LogError(transform.name + " : "+pathDialogMessageBox+"が見つかりません。");
+				state = State.Idle;
+				return;
 			}
 			switch (language) {
 			default:
@@ -114,6 +114,8 @@ public class DialogTest : MonoBehaviour {
 			dialog = ((GameObject)Instantiate(Resources.Load(pathDialogMessageBox))).GetComponent<DialogBase>();
 			if (dialog == null) {
 				Debug.LogError(transform.name + " : "+pathDialogMessageBox+"が見つかりません。");
+				state = State.Idle;
+				return;
 			}
 			switch (language) {
 			default:

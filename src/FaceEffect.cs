@@ -132,13 +132,13 @@ public class FaceEffect : MonoBehaviour
         //名前を作りあげる
         string path = "Face" + faceDesign.SkinName() + faceDesign.SexName() + faceDesign.PatternName() + ".psd";
         Gizmos.DrawIcon(transform.position, path);
-        Gizmos.DrawIcon(thisTransform.position + thisTransform.up * 0.5f, "effect.psd");
+        Gizmos.DrawIcon(transform.position + transform.up * 0.5f, "effect.psd");
 
         Gizmos.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
         SphereCollider s = collider as SphereCollider;
         if (s)
         {
-            Gizmos.DrawWireSphere(thisTransform.position + s.center, s.radius);
+            Gizmos.DrawWireSphere(transform.position + s.center, s.radius);
         }
     }
 }

@@ -72,11 +72,12 @@ public class FpsWatcher : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// While score is still 0 this returns positive infinity.
+	/// While score is still 0 (the first interval) this returns the frame's delta time.
 	/// </summary>
 	public static float GetDeltaScore()
 	{
 		// 注：aFPSから完全に求められるわけではない。厳密に時間処理したほうがいい
+		if (GetInstance().score == 0) return Time.deltaTime;
 		return 1.0f / GetInstance().score;
 	}
 	

@@ -93,11 +93,11 @@ public class GameControllerAccelerator : GameControllerBase {
 	// Protected Method
 	//====================================================
 	protected override void input() {
+		base.input();
+		
 		if(false == isEnabledInput) {
 			return;
 		}
-		
-		base.input();
 		
 		accelerator = Input.acceleration;
 		

@@ -466,11 +466,13 @@ public class GameManager : MonoBehaviour
 			if( this.commonController.Down( CommonControllerBase.CodeFlags.Pause ) )
 			{
 				this.doPause();
+				return;
 			}
 
 			if( this.guideMaker && this.commonController.Down( CommonControllerBase.CodeFlags.Guide ) )
 			{
 				this.doGuide();
+				return;
 			}
 
 			this.actionDir = this.gameController.DownDirection();

@@ -75,10 +75,10 @@ public class GuiManager : MonoBehaviour
 		{
 			return;
 		}
-		// Only logs; an out-of-range layer, None included, still throws on the array access below.
 		if (layer < 0 || instance.uiManager.uiCameras.Length <= (int)layer)
 		{
 			Debug.LogError(instance.transform.name + "指定レイヤーが範囲外");
+			return;
 		}
 
 		instance.uiManager.uiCameras[(int)layer].mask = mask;
@@ -95,6 +95,7 @@ public class GuiManager : MonoBehaviour
 		if (layer < 0 || instance.uiManager.uiCameras.Length <= (int)layer)
 		{
 			Debug.LogError(instance.transform.name + "指定レイヤーが範囲外");
+			return;
 		}
 
 		// A cleared slot gets an empty mask and the dummy camera so the UIManager keeps a valid

@@ -56,8 +56,8 @@ public sealed class MyProfileContext : IMyIO {
 		Debug.Log("MyProfileContext Read() checksum : " + uniqueNumber + " =?= " + checkUniqueNumber);
 		if (uniqueNumber != checkUniqueNumber) {
 			string str = "プロフィールデータが破損しています。 "
-				+ Convert.ToUInt32(uniqueNumber) + " "
-					+ Convert.ToUInt32(checkUniqueNumber);
+				+ (uint)uniqueNumber + " "
+					+ (uint)checkUniqueNumber;
 			Debug.LogError(str);
 			// A mismatch returns -1, but name and randomSeed have already been overwritten with
 			// the read values.

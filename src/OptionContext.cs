@@ -454,8 +454,8 @@ public sealed class OptionContext : IMyIO
         if (checksum != checksum2)
         {
             string str = "オプションデータが破損しています。 "
-                + System.Convert.ToUInt32(checksum) + " "
-                + System.Convert.ToUInt32(checksum2);
+                + (uint)checksum + " "
+                + (uint)checksum2;
             Debug.LogError(str);
             return -1;
         }

@@ -70,8 +70,8 @@ public class OptionsTest : MonoBehaviour {
 		dialog = ((GameObject)Instantiate(Resources.Load(path))).GetComponent<DialogBase>();
 		if (dialog == null) {
 			Debug.LogError(transform.name + " : "+path+"が見つかりません。");
+			return;
 		}
-		// Runs even when dialog is null, so a missing component throws here after the log.
 		dialog.SetActiveFill(true);
 		dialog.Show();
 		state = State.Show;

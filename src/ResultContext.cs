@@ -79,8 +79,8 @@ public sealed class ResultContext : IMyIO
 		if (checksum != checksum2)
 		{
 			string str = "リザルトデータが破損しています。 "
-				+ System.Convert.ToUInt32(checksum) + " "
-				+ System.Convert.ToUInt32(checksum2);
+				+ (uint)checksum + " "
+				+ (uint)checksum2;
 			Debug.LogError(str);
 			return -1;
 		}

@@ -32,8 +32,7 @@ public class ScintillationEffect : MonoBehaviour
     void OnDrawGizmos()
     {
         Gizmos.color = Color.blue;
-        // Uses thisTransform, which is set in Start, so the gizmo needs Start to have run.
-        Vector3 direction = thisTransform.forward * 1000;    //ピカピカの方向へ出す長さ
-        Gizmos.DrawRay(thisTransform.position, direction);
+        Vector3 direction = transform.forward * 1000;    //ピカピカの方向へ出す長さ
+        Gizmos.DrawRay(transform.position, direction);
     }
 }

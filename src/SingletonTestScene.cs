@@ -6,6 +6,8 @@ public class SingletonTestScene : MonoBehaviour
 	public string Name;
 	void OnGUI()
 	{
+		// In edit mode no SingletonTest has run Awake.
+		if (SingletonTest.GetInstance() == null) return;
 		if (GUI.RepeatButton( new Rect(Screen.width/2-128,Screen.height*0.3f,128,48), "count down"))
 		{
 			SingletonTest.GetInstance().Count --;

@@ -8,8 +8,7 @@ public class SoundTest : MonoBehaviour
 
 	void Start()
 	{
-		// Only logs; the buttons below still index these arrays, so an empty list fails at the
-		// first press.
+		// Only logs; the buttons below do nothing while their list is empty.
 		if (seList == null || seList.Length == 0)
 		{
 			Debug.LogError(transform.name + "SEがアタッチされていません");
@@ -23,7 +22,7 @@ public class SoundTest : MonoBehaviour
 
 	void OnGUI()
 	{
-		if (GUI.Button( new Rect(Screen.width/2-100,Screen.height/2-50,100,50), "Play SE"))
+		if (GUI.Button( new Rect(Screen.width/2-100,Screen.height/2-50,100,50), "Play SE") && seList != null && 0 < seList.Length)
 		{
 			// Random.Range with int bounds excludes the maximum, so the index stays within
 			// 0..Length-1.
@@ -32,7 +31,7 @@ public class SoundTest : MonoBehaviour
 			Debug.Log(se.ToString());
 		}
 
-		if (GUI.Button( new Rect(Screen.width/2,Screen.height/2-50,100,50), "Play BGM"))
+		if (GUI.Button( new Rect(Screen.width/2,Screen.height/2-50,100,50), "Play BGM") && bgmList != null && 0 < bgmList.Length)
 		{
 			int bgm = Random.Range(0, bgmList.Length);
 			SoundManager.PlayBGM(bgmList[bgm]);

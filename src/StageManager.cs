@@ -43,6 +43,8 @@ public class StageManager : MonoBehaviour {
 	}
 	
 	private void Start () {
+		// A second copy keeps the first one's current area and level.
+		if (instance != this) return;
 		// Set to -1 so that "no area or level chosen" fails every range check below, rather than
 		// looking like the valid index 0.
 		CurtAreaNumber  = -1;

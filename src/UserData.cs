@@ -114,7 +114,8 @@ public class UserData : MonoBehaviour
 		try
 		{
 			// Each failed section returns its own code: -2 version, -3 profile, -4 option, -5
-			// result. Sections read before a failure keep the values from the file.
+			// result; a file that ends too soon returns -6. Sections read before a failure keep
+			// the values from the file.
 			if (version.Read(reader) != 0)
 			{
 				reader.Close();
@@ -139,6 +140,7 @@ public class UserData : MonoBehaviour
 		{
 			//終了//
 			Debug.LogError(ex.StackTrace);
+			return -6;
 		}
 		finally
 		{

@@ -24,10 +24,11 @@ public sealed class VersionContext : IMyIO
 		// バージョン判定
 		if (MyApplication.Version().VersionName().CompareTo(version.VersionName()) != 0)
 		{
-			// Compares each part on its own, so data 1.9 against app 2.0 counts as future because
-			// its Minor is larger.
-			if (MyApplication.Version().Major < version.Major || MyApplication.Version().Minor < version.Minor
-				|| MyApplication.Version().Revision < version.Revision || MyApplication.Version().Build < version.Build)
+			// The first part that differs decides, so data 1.9 against app 2.0 is old.
+			if (MyApplication.Version().Major != version.Major ? MyApplication.Version().Major < version.Major
+				: MyApplication.Version().Minor != version.Minor ? MyApplication.Version().Minor < version.Minor
+				: MyApplication.Version().Revision != version.Revision ? MyApplication.Version().Revision < version.Revision
+				: MyApplication.Version().Build < version.Build)
 			{
 				// 未来のバージョンは危険
 				str = "Data Version is future : App[" + MyApplication.Version().VersionName() + "] Data[" + version.VersionName() + "]";
@@ -59,7 +60,7 @@ public sealed class VersionContext : IMyIO
 		Debug.Log("VersionContext Read() checksum : " + checksum + " =?= " + checksum2);
 		if (checksum != checksum2)
 		{
-			str = "broken version : App checksum[" + System.Convert.ToUInt32(checksum2) + "] Data checksum[" + System.Convert.ToUInt32(checksum) + "]";
+			str = "broken version : App checksum[" + (uint)checksum2 + "] Data checksum[" + (uint)checksum + "]";
 			Debug.LogError(str);
 			return -1;
 		}

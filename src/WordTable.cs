@@ -20,6 +20,7 @@ public class WordTable : MonoBehaviour {
 		if(this.wordList == null
 		   || this.wordList.Length == 0){
 			Debug.LogError(this.transform.name+" : WordListがありません。");
+			this.wordList = new WordInfo[0];
 		}
 		this.words = new Hashtable(this.wordList.Length);
 		foreach(WordInfo info in this.wordList){

@@ -18,7 +18,10 @@ public class DevSceneTests
 	public void FadeSceneGoesToTheSecondSceneAndComesBack()
 	{
 		Host.Start("FadeScene1Test");
-		click("次のシーンへ", 3f);
+		// In the first second the FPS watcher has no score yet, and the fade still takes its time.
+		click("次のシーンへ");
+		Assert.InRange(Fader.GetInstance().spriteFill.Color.a, 0.05f, 0.95f);
+		Engine.Run(3f, Host.Frame);
 		Assert.Equal("FadeScene2Test", Application.loadedLevelName);
 		Assert.True(Host.Find("FadeScene2Test"));
 		click("戻る", 3f);

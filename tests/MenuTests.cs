@@ -70,6 +70,10 @@ public class MenuTests
 		ParamGame param = Assert.IsType<ParamGame>(SceneChanger.Param);
 		Assert.False(param.OneTimesLevelResult.IsCleared());
 		Assert.Equal(0, StageManager.CurtLevelNumber);
+		// A second manager, as from its scene loaded again, keeps the selection.
+		Object.Instantiate(Engine.Prefab(Boot.StageManagerPrefab));
+		Engine.Step(Host.Frame);
+		Assert.Equal(0, StageManager.CurtLevelNumber);
 
 		// The level, once in, sends the player back to level select as its exit does: the area is kept.
 		Assert.True(Engine.RunUntil(() => SceneChanger.GetInstance().Get("state").ToString() == "Idle", 5f, Host.Frame));

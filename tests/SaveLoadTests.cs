@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -53,6 +54,39 @@ public class SaveLoadTests
 		File.WriteAllBytes(path, bytes);
 		wakeUserData_keepFile();
 		Assert.Equal(-5, UserData.Load());
+	}
+
+	[Fact]
+	public void ATruncatedOrNegativeChecksumSaveIsBroken()
+	{
+		wakeUserData();
+		UserData.Save();
+		string path = UserData.FilePath();
+		byte[] bytes = File.ReadAllBytes(path);
+		File.WriteAllBytes(path, bytes[..^4]);
+		wakeUserData_keepFile();
+		Assert.Equal(-6, UserData.Load());
+
+		// A seed over int.MaxValue makes the profile's checksum negative; a damaged seed is reported, not thrown.
+		UserData.Profile().RandomSeed = 3000000000u;
+		UserData.Save();
+		bytes = File.ReadAllBytes(path);
+		bytes[Enumerable.Range(0, bytes.Length - 3).First(i => System.BitConverter.ToUInt32(bytes, i) == 3000000000u)] ^= 1;
+		File.WriteAllBytes(path, bytes);
+		wakeUserData_keepFile();
+		Assert.Equal(-3, UserData.Load());
+	}
+
+	[Fact]
+	public void DataOfAnOlderVersionIsReportedOld()
+	{
+		wakeUserData();
+		MyApplication.Version().Minor = 9;
+		UserData.Save();
+		MyApplication.Version().Major = 2;
+		MyApplication.Version().Minor = 0;
+		Assert.Equal(0, UserData.Load());
+		Assert.Contains("Warning: Data Version is old : App[2.0.0] Data[1.9.0]", Debug.History);
 	}
 
 	static void wakeUserData_keepFile()

@@ -147,6 +147,7 @@ public class ServiceTests
 			Assert.Equal(0, AdMobAndroid.CreateCount);
 			AdNetworkAndroidManager ad = Object.FindObjectOfType(typeof(AdNetworkAndroidManager)) as AdNetworkAndroidManager;
 			ad.OnlineChecktInterval = 3f;
+			ad.DestroyAd();
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Engine.Run(3f, Host.Frame);
 			Assert.True(AdMobAndroid.IsInitialized);
