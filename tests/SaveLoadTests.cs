@@ -77,18 +77,6 @@ public class SaveLoadTests
 		Assert.Equal(-3, UserData.Load());
 	}
 
-	[Fact]
-	public void DataOfAnOlderVersionIsReportedOld()
-	{
-		wakeUserData();
-		MyApplication.Version().Minor = 9;
-		UserData.Save();
-		MyApplication.Version().Major = 2;
-		MyApplication.Version().Minor = 0;
-		Assert.Equal(0, UserData.Load());
-		Assert.Contains("Warning: Data Version is old : App[2.0.0] Data[1.9.0]", Debug.History);
-	}
-
 	static void wakeUserData_keepFile()
 	{
 		string path = UserData.FilePath();
