@@ -102,32 +102,32 @@ public class AreaButton : UIListItemContainer
         // and level 1 uses state 4 with none.
         switch( level )
         {
-        case 5:
+        case TrophyState.Platina:
             SpriteTrophy.gameObject.SetActiveRecursively( true );
             SpriteTrophy.SetState( 0 );
             SetScintillation( 3 );
             break;
-        case 4:
+        case TrophyState.Gold:
             SpriteTrophy.gameObject.SetActiveRecursively( true );
             SpriteTrophy.SetState( 1 );
             SetScintillation( 2 );
             break;
-        case 3:
+        case TrophyState.Silver:
             SpriteTrophy.gameObject.SetActiveRecursively( true );
             SpriteTrophy.SetState( 2 );
             SetScintillation( 1 );
             break;
-        case 2:
+        case TrophyState.Blonze:
             SpriteTrophy.gameObject.SetActiveRecursively( true );
             SpriteTrophy.SetState( 3 );
             SetScintillation( 0 );
             break;
-        case 1:
+        case TrophyState.Lock:
             SpriteTrophy.gameObject.SetActiveRecursively( true );
             SpriteTrophy.SetState( 4 );
             SetScintillation( 0 );
             break;
-        case 0:
+        case TrophyState.Unknown:
             // Level 0 hides the trophy but still sets state 4 so it matches level 1 if it is shown
             // again.
             SpriteTrophy.gameObject.SetActiveRecursively( false );
@@ -184,37 +184,37 @@ public class AreaButton : UIListItemContainer
         // only the button state and the NEW mark; values outside 0–5 change nothing.
         switch( level )
         {
-        case 5:
+        case ButtonState.Unexecuted:
             SpriteButton.SetState( 5 );
             SetNew( false );
-            SetTrophy( 0 );
+            SetTrophy( TrophyState.Unknown );
             SetCursor( false );
             SetScintillation( 0 );
             break;
-        case 4:
+        case ButtonState.PowerLocked:
             SpriteButton.SetState( 4 );
             SetNew( false );
-            SetTrophy( 0 );
+            SetTrophy( TrophyState.Unknown );
             SetCursor( false );
             SetScintillation( 0 );
             break;
-        case 3:
+        case ButtonState.Completed:
             SpriteButton.SetState( 3 );
             SetNew( false );
             break;
-        case 2:
+        case ButtonState.UnCleared:
             SpriteButton.SetState( 2 );
             // Level 2 is the only state that shows the NEW mark.
             SetNew( true );
             break;
-        case 1:
+        case ButtonState.Lock:
             SpriteButton.SetState( 1 );
             SetNew( false );
-            SetTrophy( 0 );
+            SetTrophy( TrophyState.Unknown );
             SetCursor( false );
             SetScintillation( 0 );
             break;
-        case 0:
+        case ButtonState.Cleared:
             SpriteButton.SetState( 0 );
             SetNew( false );
             break;

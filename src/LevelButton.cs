@@ -76,28 +76,28 @@ public class LevelButton : MonoBehaviour
         // it is.
         switch( level )
         {
-        case 7:
+        case ButtonState.UnExecuted:
             SpriteButton.SetState( 7 );
             break;
-        case 6:
+        case ButtonState.PowerLocked:
             SpriteButton.SetState( 6 );
             break;
-        case 5:
+        case ButtonState.SSS:
             SpriteButton.SetState( 5 );
             break;
-        case 4:
+        case ButtonState.SS:
             SpriteButton.SetState( 4 );
             break;
-        case 3:
+        case ButtonState.S:
             SpriteButton.SetState( 3 );
             break;
-        case 2:
+        case ButtonState.UnCleared:
             SpriteButton.SetState( 2 );
             break;
-        case 1:
+        case ButtonState.Lock:
             SpriteButton.SetState( 1 );
             break;
-        case 0:
+        case ButtonState.Cleared:
             SpriteButton.SetState( 0 );
             break;
         }
