@@ -162,7 +162,7 @@ public class Compass {
 		
 		// Degrees from +Z, positive toward +X. For example, (1,0,1) gives 45 → NorthEast and
 		// (0,0,-1) gives 180 → South.
-		float degree = (float)Mathf.Atan2(direction.x, direction.z) * 360.0f / (2.0f * Mathf.PI);
+		float degree = Mathf.Atan2(direction.x, direction.z) * 360.0f / (2.0f * Mathf.PI);
 		float angle = Mathf.Abs(degree);
 		
 		// On a shared edge, e.g. exactly 22.5, the earlier test wins, here North.
@@ -214,7 +214,7 @@ public class Compass {
 			return ret;
 		}
 
-		float degree = (float)Mathf.Atan2(direction.x, direction.z) * 360.0f / (2.0f * Mathf.PI);
+		float degree = Mathf.Atan2(direction.x, direction.z) * 360.0f / (2.0f * Mathf.PI);
 		float angle = Mathf.Abs(degree);
 
 		if((0.0f<=angle) && (angle <= anglePlay)){	//0	//N
@@ -251,7 +251,7 @@ public class Compass {
 			return ret;
 		}
 
-		float degree = (float)Mathf.Atan2(direction.x, direction.z) * 360.0f / (2.0f * Mathf.PI);
+		float degree = Mathf.Atan2(direction.x, direction.z) * 360.0f / (2.0f * Mathf.PI);
 		float angle = Mathf.Abs(degree);
 
 		if((45.0f-anglePlay <=angle) && (angle <= 45.0f+anglePlay)){//45

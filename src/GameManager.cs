@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour
 		}
 
 
-		if( UserData.Option().IsGameGuide && (bool)this.guideMaker )
+		if( UserData.Option().IsGameGuide && this.guideMaker )
 		{
 			this.commonController.isEnableGuide = true;
 		}
@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
 		this.oneTimesLevelResult.PlayCount++;
 		this.oneTimesLevelResult.Order = string.Empty;
 
-		if( (bool)this.guideMaker && this.oneTimesLevelResult.PlayCount == 1 && this.oneTimesLevelResult.ResetCount == 0 )
+		if( this.guideMaker && this.oneTimesLevelResult.PlayCount == 1 && this.oneTimesLevelResult.ResetCount == 0 )
 		{
 			this.isFirstGuide = true;
 		}
