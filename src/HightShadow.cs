@@ -25,7 +25,7 @@ public class HightShadow : MonoBehaviour
 		// one.
 		System.Array.Sort(hits, compareHits);
 
-		float shadowAlpha = 0;
+		float hitDistance = 0;
 
 		foreach(RaycastHit hit_ in hits)
 		{
@@ -37,7 +37,7 @@ public class HightShadow : MonoBehaviour
 				// assumes the ground direction is straight down.
 				dropPos.Set(rayPos.x, rayPos.y - hit_.distance + 0.05f, rayPos.z);
 				hit = true;
-				shadowAlpha = hit_.distance;
+				hitDistance = hit_.distance;
 				break;
 			}
 		}
@@ -49,7 +49,7 @@ public class HightShadow : MonoBehaviour
 			Color backup = packedSprite.color;
 			// Alpha drops a quarter of its base per unit of distance, so 2 units from base 0.8
 			// gives 0.4 and 4 or more gives 0.
-			float alpha = packedSprite.color.a - (shadowAlpha * (packedSprite.color.a / 4));
+			float alpha = packedSprite.color.a - (hitDistance * (packedSprite.color.a / 4));
 
 			if(alpha <= 0)
 			{

@@ -306,7 +306,7 @@ public class MainMenu : MonoBehaviour
   /// </summary>
   private void setupAreaButton()
   {
-    int numLevel, special, special2, stars, starMax;
+    int numLevel, bestCouplesMax, bestCouples, stars, starMax;
 		
     // The loop runs over AreaList.Count, not the area count, so it also visits the extra trailing
     // item when present.
@@ -356,8 +356,8 @@ public class MainMenu : MonoBehaviour
 	starMax = numLevel * 3;
 				
         stars = 0;
-        special = StageManager.GetBestCouplesTotalOfArea(areano);
-        special2 = 0;
+        bestCouplesMax = StageManager.GetBestCouplesTotalOfArea(areano);
+        bestCouples = 0;
 				
 	// レベルリストをループして、
 	// レベルを基にベストカップル数とスコアを計算してボタンの情報を更新.
@@ -367,7 +367,7 @@ public class MainMenu : MonoBehaviour
 						// Stars come from the same prize rating the level buttons show, so the
 						// area total matches the per-level marks.
 						stars += Rate.PrizeToStars(Rate.RateToPrize(StageManager.GetLevelInfo(areano, leveno), levelResult));
-						special2 += levelResult.BestCouples;
+						bestCouples += levelResult.BestCouples;
 					}
 				}
 
@@ -382,7 +382,7 @@ public class MainMenu : MonoBehaviour
             btn.SetButton(AreaButton.ButtonState.Cleared);
           }
           btn.SetScoreStars(true, stars, starMax);
-          btn.SetScoreBestCouples(true,special2, special);
+          btn.SetScoreBestCouples(true,bestCouples, bestCouplesMax);
         } else {
           btn.SetButton(AreaButton.ButtonState.UnCleared);
         }

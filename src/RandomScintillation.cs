@@ -83,8 +83,8 @@ public class RandomScintillation : MonoBehaviour
         thisTransform.localPosition = new Vector3(x, y, z);
 
         // Z軸をランダムに回転
-        float z2 = Random.Range(0f, 360f);
-        thisTransform.localRotation = Quaternion.AngleAxis(z2, Vector3.forward);
+        float angle = Random.Range(0f, 360f);
+        thisTransform.localRotation = Quaternion.AngleAxis(angle, Vector3.forward);
 		
         // 大きさをランダムに
         float scale = Random.Range(ScaleMin, ScaleMax);

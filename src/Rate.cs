@@ -283,26 +283,26 @@ public class Rate
 
         dbg += "Area:" + area.ToString() + "\n";
 
-        float rate1 = (float)totalStars / (float)totalMaxStars;
+        float starsRate = (float)totalStars / totalMaxStars;
 
-        dbg += "Stars:" + totalStars.ToString() + "/" + totalMaxStars.ToString() + "=" + rate1.ToString() + "\n";
+        dbg += "Stars:" + totalStars.ToString() + "/" + totalMaxStars.ToString() + "=" + starsRate.ToString() + "\n";
 
         // If the area's best-couple total is zero, this float division gives NaN or infinity
         // instead of throwing.
-        float rate2 = (float)totalBestCouples / (float)totalMaxBestCouples;
+        float bestCouplesRate = (float)totalBestCouples / totalMaxBestCouples;
 
-        dbg += "BestCouples:" + totalBestCouples.ToString() + "/" + totalMaxBestCouples.ToString() + "=" + rate2.ToString() + "\n";
+        dbg += "BestCouples:" + totalBestCouples.ToString() + "/" + totalMaxBestCouples.ToString() + "=" + bestCouplesRate.ToString() + "\n";
 
-        float rateResult = (rate1 + rate2) / 2;
-        dbg += "AccomplishmentRate:(" + rate1.ToString() + "+" + rate2.ToString() + ")/2=" + rateResult.ToString() + "\n";
+        float rateResult = (starsRate + bestCouplesRate) / 2;
+        dbg += "AccomplishmentRate:(" + starsRate.ToString() + "+" + bestCouplesRate.ToString() + ")/2=" + rateResult.ToString() + "\n";
 
-        float rate5 = (float)levelsClearedNum / (float)levelCount;
+        float clearedRate = (float)levelsClearedNum / levelCount;
 
-        dbg += "Cleared:" + levelsClearedNum.ToString() + "/" + levelCount.ToString() + "=" + rate5.ToString() + "\n";
+        dbg += "Cleared:" + levelsClearedNum.ToString() + "/" + levelCount.ToString() + "=" + clearedRate.ToString() + "\n";
 
-        float rate6 = (float)levelsPlayedNum / (float)levelCount;
+        float playedRate = (float)levelsPlayedNum / levelCount;
 
-        dbg += "Played:" + levelsPlayedNum.ToString() + "/" + levelCount.ToString() + "=" + rate6.ToString() + "\n";
+        dbg += "Played:" + levelsPlayedNum.ToString() + "/" + levelCount.ToString() + "=" + playedRate.ToString() + "\n";
 
         UnityEngine.Debug.Log(dbg);
 

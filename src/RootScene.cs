@@ -450,9 +450,9 @@ public class RootScene : MonoBehaviour
 		
 
 		// check unlock area
-		for( int prev = 1; prev < StageManager.GetNumberOfAreas(); prev++ )
+		for( int areaNumber = 1; areaNumber < StageManager.GetNumberOfAreas(); areaNumber++ )
 		{
-			if( StageManager.IsCompletedConditionArea( prev-1 ) && StageManager.DoUnlockAreas( prev ) )
+			if( StageManager.IsCompletedConditionArea( areaNumber-1 ) && StageManager.DoUnlockAreas( areaNumber ) )
 			{
 				dirty = true;
 			}
@@ -461,11 +461,11 @@ public class RootScene : MonoBehaviour
 		// check unlock level
 		for( int areaNumber = 0; areaNumber < StageManager.GetNumberOfAreas(); areaNumber++ )
 		{
-			for( int nextLevel = 0; nextLevel < StageManager.GetNumberOfLevels( areaNumber ); nextLevel++ )
+			for( int levelNumber = 0; levelNumber < StageManager.GetNumberOfLevels( areaNumber ); levelNumber++ )
 			{
-				// nextLevel+1 can equal the level count for the last level; DoUnlockLevels is
+				// levelNumber+1 can equal the level count for the last level; DoUnlockLevels is
 				// handed that index.
-				if( StageManager.IsCompletedConditionLevel( areaNumber, nextLevel ) && StageManager.DoUnlockLevels( areaNumber, nextLevel+1 ) )
+				if( StageManager.IsCompletedConditionLevel( areaNumber, levelNumber ) && StageManager.DoUnlockLevels( areaNumber, levelNumber+1 ) )
 				{
 					dirty = true;
 				}
